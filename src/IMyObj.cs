@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Only the first member has an explicit value; the rest count up from 0, so inserting a new member
+/// shifts every member after it.
+/// </summary>
+public enum objCmd  {
+	Cmd_GetDmgHP		= 0
+	,Cmd_IncCoin
+	,Cmd_SuperNitro
+	,Cmd_IncNitro
+	, Cmd_IncAccelerator
+	,Cmd_OnRaceStart
+	,Cmd_OnRaceOver
+	,Cmd_ContactAdjSpeed
+
+	,Cmd_OnNpcReset
+
+	,Cmd_SetCtrlMod
+	,Cmd_UpdateAudioCfg
+	
+	,Cmd_OnEnable
+	,Cmd_CrossCheckPt
+	,Cmd_ActivePolice
+};
+
+
+/// <summary>
+/// Objects receive numbered commands; the data travels by ref, so the receiver can change it.
+/// </summary>
+public interface IMyObj{
+	int RunCommand (objCmd nCmd, ref cmdData dt);
+}
