@@ -1,0 +1,3 @@
+namespace UnityEngine.UI { class _Placeholder {} }
+namespace UnityEngine.SocialPlatforms { class _Placeholder {} }
+namespace UnityEngine { class _Placeholder {} }
