@@ -42,7 +42,7 @@ public class DataBaseConnectionControl : MonoBehaviour {
     private static IEnumerator getServerMessage(Dictionary<string, string> urlParams)
     {
         urlParams = ToolsUtil.getConnectionServerParams(urlParams);
-        string requesturl = "http://192.168.1.93:8080/GameServer/newclient/index.jsp";
+        string requesturl = ToolsUtil.SERVER_URL;
 
         
         ToolsUtil.debugLog("@#$ beginRequestServerMessage requesturl=" + requesturl + ",urlParams=" + urlParams);

@@ -30,7 +30,7 @@ public class DataBaseControllerHelper : MonoBehaviour
 			if(isEncrypt)
 			{
 				operation = new string[]{"like"};
-				value = new string[]{"'"+ToolsUtil.MD5EncryptString("0",ToolsUtil.getMD5KeyString("userdatabase.db",false))+"'" };
+				value = new string[]{ToolsUtil.MD5EncryptString("0",ToolsUtil.getMD5KeyString("userdatabase.db",false)) };
 			}
             List<DataBaseControllerHelper> dataBaseControllerHelperList = ToolsUtil.parseDataTableToList(new DataBaseControllerHelper(), ToolsUtil.paresSqliteDataReaderToDataTable(sqliteHelper.ReadTable("版本", key, operation, value),isEncrypt));
             if (dataBaseControllerHelperList.Count >= 1)

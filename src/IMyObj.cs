@@ -32,3 +32,19 @@ public enum objCmd  {
 public interface IMyObj{
 	int RunCommand (objCmd nCmd, ref cmdData dt);
 }
+
+/// <summary>
+/// The data a command carries: one number, and any other object the command needs.
+/// </summary>
+public struct cmdData {
+	public float f1;
+	public object pAny;
+
+	public static readonly cmdData zero = new cmdData(0f);
+
+	public cmdData(float f)
+	{
+		f1 = f;
+		pAny = null;
+	}
+};

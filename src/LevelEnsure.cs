@@ -10,6 +10,8 @@ public class LevelEnsure : MonoBehaviour
 	public GameObject[] gameModeObj;
 	public static LevelData levelData;
 	public static int gameMode;
+	public const int EasyMode = 0;
+	public const int NomalMode = 1;
 	public static readonly string[] carNameString = new string[] {"HOTWHEELS", "BMWi8", "Vulcano", "Survolt", "Tuatara", "HanMaHX", "VIPERSRT_10", "Furai", "NOBLEM15", "LMP_F"};
 	
 	GameObject loadingObj;

@@ -96,7 +96,7 @@ public class MainScreenMissionSlot : MonoBehaviour {
                 char[] n = num.ToString().ToCharArray();
                 for (int j = 0; j < n.Length; j++)
                 {
-                    if (rewardType[i] == (int)PropData.PropDataType.Coins)
+                    if (rewardType[i] == (int)PropsData.PropDataType.Coins)
                     {
                         if (n.Length < rewardCoinNumSprites.Length)
                         {
@@ -107,7 +107,7 @@ public class MainScreenMissionSlot : MonoBehaviour {
                         }
                         rewardCoinNumSprites[j].spriteName = "car_tanchuang_shu" + n[j];   
                     }
-                    else if (rewardType[i] == (int)PropData.PropDataType.Diamon)
+                    else if (rewardType[i] == (int)PropsData.PropDataType.Diamon)
                     {
                         if (n.Length < rewardDiamonNumSprites.Length)
                         {

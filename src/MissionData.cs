@@ -1,5 +1,17 @@
 public class MissionData
 {
+	public enum MissionState
+	{
+		inComplete = 0,
+		complete = 1,
+		completed = 2,
+	}
+	public enum MissionType
+	{
+		daliy = 0,
+		achieve = 1,
+		active = 2,
+	}
 	public int id;
 	public int missionState;
 	public string missionDescript;

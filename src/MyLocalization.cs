@@ -31,7 +31,7 @@ public static class MyLocalization{
 			}
 		}
 	}
-	public static string getMessageByKey(string key,MyLocalization.Language language = MyLocalization.Language.chinese) {
+	public static string getMessageByKey(string key,global::Language language = global::Language.chinese) {
 		string text = string.Empty;
 		getAllMessage();
 		if(allMessage[key] == null){

@@ -8,6 +8,11 @@ using Mono.Data.Sqlite;
 /// </summary>
 public class PropsData
 {
+	public enum PropDataType
+	{
+		Coins = 0,
+		Diamon = 1,
+	}
 	public int id;
 	public string name;
 	public string description;

@@ -19,7 +19,7 @@ public class ToolsUtil : MonoBehaviour
 	public const int MAXDECRYPTSIZE = 128;
 
     //服务器地址
-	public const string SERVER_URL="http://192.168.1.93:8080/GameServer/newclient/index.jsp";
+	public static string SERVER_URL="http://192.168.1.93:8080/GameServer/newclient/index.jsp";
 
     //用于服务器连接的加密密钥
     public static string SECURITYKEY = "YOUR_SECURITY_KEY";
@@ -363,15 +363,12 @@ public class ToolsUtil : MonoBehaviour
 
         if (sqlitedataReader!=null)
         {
+            for (int index = 0; index < sqlitedataReader.FieldCount; index++)
+            {
+                datatable.Columns.Add(sqlitedataReader.GetName(index), sqlitedataReader.GetFieldType(index));
+            }
             while (sqlitedataReader.Read())
             {
-                if (datatable.Columns.Count == 0)
-                {
-                    for (int index = 0; index < sqlitedataReader.FieldCount; index++)
-                    {
-                        datatable.Columns.Add(sqlitedataReader.GetName(index), sqlitedataReader.GetFieldType(index));
-                    }
-                }
                 DataRow datarow = datatable.NewRow();
                 for (int datatableindex = 0; datatableindex < datatable.Columns.Count; datatableindex++)
                 {                    

@@ -131,6 +131,8 @@ public class UserHelper
 			this.currentExp = int.Parse(dr["currentExp"].ToString());
 			this.turnCardNum = int.Parse(dr["turnCardNum"].ToString());
 			this.carTeamName= dr["carTeamName"].ToString();
+			this.vipDayCount = int.Parse(dr["vipDayCount"].ToString());
+			this.vipLastDayTime = dr["vipLastDayTime"].ToString();
 			this.vipLevel= int.Parse(dr["vipLevel"].ToString());//vip专属
 			this.rechargeMoney= int.Parse(dr["rechargeMoney"].ToString());//充值钱数
 			this.packCapacity= int.Parse(dr["packCapacity"].ToString());//背包格子数量

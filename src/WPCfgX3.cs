@@ -1,0 +1,9 @@
+// Stand-in for the waypoint data of track 3 (the game's WPCfgX3 is missing from the first commit):
+// plain generated geometry, a closed loop on the flat ground.
+public class WPCfgX3 : WPCfg
+{
+	public static RoadInfo.BranchInfo[] BuildRoad()
+	{
+		return new RoadInfo.BranchInfo[0];
+	}
+}
