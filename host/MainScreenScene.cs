@@ -96,6 +96,9 @@ public static partial class Scenes
 		Wire(topData, "shopObj", shop);
 		Move(topData, panels[8], "aboutLabel", "preferLabel");
 		Move(topData, panels[6], "exchangeCodeInput");
+		UIInput codeInput = panels[6].GetComponentInChildren<UIInput>(true);
+		if (codeInput != null)
+			codeInput.label = Widget<UILabel>(codeInput.gameObject, "Label");
 		Button(top, "CoinButton", top, "CoinShopButton");
 		Button(top, "DiamondButton", top, "DaimonShopButton");
 		Button(top, "PlayerButton", top, "PlayerLevelButton");
@@ -133,7 +136,7 @@ public static partial class Scenes
 		Wire(selectCar, "rightButton", right.GetComponent<UIButton>());
 		GameObject buy = Button(ui, "BuyButton", carRow, "OnClickBuyButton");
 		Wire(selectCar, "buyCarButton", buy.GetComponent<UIButton>());
-		GameObject lockSprite = ui.transform.Find("lockCarSprite") != null ? ui.transform.Find("lockCarSprite").gameObject : Headless.Child(ui, "lockCarSprite");
+		GameObject lockSprite = Headless.Child(ui, "lockCarSprite");
 		Wire(selectCar, "carBuyPrice", new UILabel[] { Widget<UILabel>(lockSprite, "Price"), Widget<UILabel>(buy, "Price") });
 		Wire(selectCar, "carPriceTokenSprite", new UISprite[] { Widget<UISprite>(lockSprite, "PriceToken"), Widget<UISprite>(buy, "PriceToken") });
 		// The refit button of an owned car opens the refit panel, as the top bar's car port does.
@@ -162,15 +165,18 @@ public static partial class Scenes
 		return ui;
 	}
 
-	/// <summary>The view-car mode: a touch on the car hides the car screen and lets the camera orbit; back restores it.</summary>
+	/// <summary>
+	/// The view-car mode: a touch on the car (beneath the UI, so outside the car screen that it hides)
+	/// lets the camera orbit and shows a back button that restores the car screen.
+	/// </summary>
 	static void ViewCarUI(GameObject container, GameObject selectCarUI, GameObject carCamera)
 	{
-		GameObject viewCar = Headless.Child(selectCarUI, "ViewCar");
+		GameObject viewCar = Headless.Child(container, "ViewCar");
 		viewCar.AddComponent<BoxCollider>();
 		Component onClick = Script(viewCar, "MainScreenOnClick");
 		Wire(onClick, "UiGameObj", selectCarUI);
 		Wire(onClick, "carCamera", carCamera);
-		GameObject back = Button(container, "ViewCarBack", viewCar, "OnClickBack");
+		GameObject back = Button(viewCar, "BackButton", viewCar, "OnClickBack");
 		UIPlayTween hideBack = back.AddComponent<UIPlayTween>();
 		hideBack.disableWhenFinished = DisableCondition.DisableAfterForward;
 		back.SetActive(false);
@@ -187,7 +193,8 @@ public static partial class Scenes
 	{
 		GameObject ui = Headless.Child(container, "GameLevelSelect");
 		ui.SetActive(false);
-		GameObject modeSelect = Panel(ui, "ModeSelect");
+		GameObject modeSelect = Hide(ui, "ModeSelect");
+		Widget<UILabel>(modeSelect, "Title").text = "选择模式";
 		Button(modeSelect, "CareerButton", container, "OnClickCareerButton");
 		Button(modeSelect, "CoinChallengeButton", container, "OnClickCoinChallengeButton");
 		Button(modeSelect, "CompetitiveButton", container, "OnClickJingJiButton");
@@ -201,11 +208,11 @@ public static partial class Scenes
 
 		GameObject career = CareerUI(ui);
 		GameObject coinChallenge = DayInviteUI(ui);
-		GameObject competitive = Panel(ui, "Competitive");
+		GameObject competitive = Hide(ui, "Competitive");
 		Script(competitive, "Competitive");
-		GameObject rewardMode = Panel(ui, "RewardMode");
-		GameObject levelEnsure = Panel(ui, "LevelEnsure");
-		GameObject recommendCar = Panel(ui, "RecommendCar");
+		GameObject rewardMode = Hide(ui, "RewardMode");
+		GameObject levelEnsure = Hide(ui, "LevelEnsure");
+		GameObject recommendCar = Hide(ui, "RecommendCar");
 
 		Component ensure = Script(levelEnsure, "LevelEnsure");
 		GameObject ensureBack = Button(levelEnsure, "BackButton", levelEnsure, "OnClickBackButton");
@@ -217,9 +224,7 @@ public static partial class Scenes
 		Wire(ensure, "sureButton", Button(levelEnsure, "SureButton", levelEnsure, "OnClickEnsure"));
 		Button(levelEnsure, "SelectCarButton", levelEnsure, "SelectCar");
 		Wire(ensure, "difficultSprite", Button(levelEnsure, "DifficultButton", levelEnsure, "OnClickDifficultButton").AddComponent<UISprite>());
-		GameObject leaveNum = Headless.Child(levelEnsure, "leaveNumObj");
-		Wire(ensure, "leaveNumObj", leaveNum);
-		Wire(ensure, "leaveNum", Row<UISprite>(leaveNum, "LeaveNum", 5));
+		Wire(ensure, "leaveNum", Row<UISprite>(Headless.Child(levelEnsure, "leaveNumObj"), "LeaveNum", 5));
 		Wire(ensure, "rewardGrid", Widget<UIGrid>(levelEnsure, "RewardGrid"));
 
 		Component carChoice = Script(recommendCar, "GameModeSelectCar");
@@ -245,7 +250,7 @@ public static partial class Scenes
 	/// </summary>
 	static GameObject CareerUI(GameObject ui)
 	{
-		GameObject career = Panel(ui, "Career");
+		GameObject career = Hide(ui, "Career");
 		GameObject list = Headless.Child(career, "CareerList");
 		Component manager = Script(career, "CareerDataManager");
 		Wire(manager, "careerListObj", list);
@@ -263,10 +268,12 @@ public static partial class Scenes
 				GameObject slot = Headless.Child(page, "Level" + level);
 				slot.transform.localPosition = new Vector3(-500f + 100f * level, 0f, 0f);
 				slot.AddComponent<BoxCollider>();
+				foreach (string state in new[] { "lockObj", "passedObj", "passingObj", "redBossObj", "blueBossObj" })
+					Hide(slot, state).AddComponent<UISprite>();
 				Script(slot, "CareerDataSlot");
 				Message(slot, slot, "OnClickSlot");
 			}
-			Headless.Child(page, "lockChapterObj").SetActive(false);
+			Hide(page, "lockChapterObj").AddComponent<UISprite>();
 			Headless.Child(page, "normalPoint");
 			Headless.Child(page, "expertPoint").SetActive(false);
 			// The expert switch opens only once the chapter is finished (CareerDataList enables it).
@@ -285,9 +292,9 @@ public static partial class Scenes
 	/// <summary>Daily invites: child 0 the list of invite slots, child 1 the difficulty choice.</summary>
 	static GameObject DayInviteUI(GameObject ui)
 	{
-		GameObject coinChallenge = Panel(ui, "CoinChallenge");
+		GameObject coinChallenge = Hide(ui, "CoinChallenge");
 		GameObject list = Headless.Child(coinChallenge, "DayInviteList");
-		GameObject difficult = Panel(coinChallenge, "DayInviteDifficult");
+		GameObject difficult = Hide(coinChallenge, "DayInviteDifficult");
 		Component manager = Script(coinChallenge, "DayInviteDataManager");
 		Wire(manager, "DayInviteListObj", list);
 		Wire(manager, "DayInviteDifficultObj", difficult);
@@ -306,10 +313,15 @@ public static partial class Scenes
 		string[] names = { "Setting", "PlayerLevel", "Wlan", "Mission", "CarTeam", "UserAgreement", "ActiveCode", "Quit", "About", "Vip" };
 		GameObject[] panels = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++) {
-			panels[i] = Panel(container, names[i]);
+			panels[i] = Hide(container, names[i]);
 			if (i != 7)
 				Closer(panels[i], "CloseButton", panels[i]);
 		}
+
+		string[] titles = { "设置", null, "网络", "任务", "修改车队名", "用户协议", "兑换码", "确定要退出游戏吗？", "关于", "VIP" };
+		for (int i = 0; i < names.Length; i++)
+			if (titles[i] != null)
+				Widget<UILabel>(panels[i], "Title").text = titles[i];
 
 		GameObject setting = panels[0];
 		Button(setting, "AboutButton", top, "AboutButton");
@@ -389,12 +401,12 @@ public static partial class Scenes
 	{
 		GameObject refit = Headless.Child(container, "Refit");
 		Component manager = Script(refit, "MainScreenRefitManager");
-		GameObject first = Panel(refit, "RefitFirst");
-		GameObject partRefit = Panel(refit, "PartRefit");
-		GameObject partHouse = Panel(refit, "PartHouse");
-		GameObject sale = Panel(refit, "Sale");
-		GameObject advance = Panel(refit, "Advance");
-		GameObject blueTexture = Panel(refit, "BlueTexture");
+		GameObject first = Hide(refit, "RefitFirst");
+		GameObject partRefit = Hide(refit, "PartRefit");
+		GameObject partHouse = Hide(refit, "PartHouse");
+		GameObject sale = Hide(refit, "Sale");
+		GameObject advance = Hide(refit, "Advance");
+		GameObject blueTexture = Hide(refit, "BlueTexture");
 
 		Wire(manager, "refitFirstObj", first);
 		Wire(manager, "partRefitObj", partRefit);
@@ -436,7 +448,7 @@ public static partial class Scenes
 
 		PartHouseUI(partHouse, refit, sale, advance);
 
-		Component sell = Script(sale, "MainScreenSellSlot");
+		Script(sale, "MainScreenSellSlot");
 		Button(sale, "SaleButton", sale, "OnClickSaleButton");
 		Button(sale, "CloseButton", sale, "OnClickCloseButton");
 
@@ -452,19 +464,18 @@ public static partial class Scenes
 
 		// The older refit: four parts up to level 5 for coins (the price is the label's text), then
 		// the expert refit and the custom-plate panels.
-		GameObject rifit = Panel(refit, "Rifit");
-		GameObject carRemake = Panel(refit, "CarRemake");
-		GameObject carStyle = Panel(refit, "CarStyle");
+		GameObject rifit = Hide(refit, "Rifit");
+		GameObject carRemake = Hide(refit, "CarRemake");
+		GameObject carStyle = Hide(refit, "CarStyle");
 		Component rifitScript = Script(rifit, "MainScreenRifit");
+		Closer(rifit, "CloseButton", rifit);
 		string[] parts = { "engine", "drive", "tire", "Nitrogen" };
 		string[] handlers = { "OnClickEngineButton", "OnClickDriveButton", "OnClickTireButton", "OnClickNitrogenButton" };
 		string[] prices = { "1000", "800", "600", "1200" };
 		for (int i = 0; i < 4; i++) {
 			GameObject partButton = Button(rifit, char.ToUpper(parts[i][0]) + parts[i].Substring(1) + "Button", rifit, handlers[i]);
 			Move(rifitScript, partButton, parts[i] + "Sprite", parts[i] + "LevelSprite", parts[i] + "CoinLabel");
-			UILabel price = partButton.transform.Find(parts[i] + "CoinLabel") != null ? partButton.transform.Find(parts[i] + "CoinLabel").GetComponent<UILabel>() : null;
-			if (price != null)
-				price.text = prices[i];
+			Widget<UILabel>(partButton, parts[i] + "CoinLabel").text = prices[i];
 		}
 		GameObject zhuanJia = Button(rifit, "ZhuanJiaButton", rifit, "OnClickZhuanJia");
 		Wire(rifitScript, "zhuanjiaSprite", zhuanJia.AddComponent<UISprite>());
@@ -511,7 +522,7 @@ public static partial class Scenes
 		Wire(house, "textureGrid", Widget<UIGrid>(partHouse, "TextureGrid"));
 		Button(partHouse, "AddPackButton", partHouse, "OnClickAddPackButton");
 		Button(partHouse, "BatchSaleButton", partHouse, "OnClickBatchSale");
-		GameObject batch = Panel(partHouse, "BatchSale");
+		GameObject batch = Hide(partHouse, "BatchSale");
 		Wire(house, "batchSaleObj", batch);
 		Wire(house, "batchSaleGrid", Widget<UIGrid>(batch, "Grid"));
 		Button(batch, "EnsureButton", partHouse, "EnsureBatchSaleResult");
@@ -527,10 +538,10 @@ public static partial class Scenes
 	{
 		GameObject wharf = Headless.Child(container, "Wharf");
 		Component manager = Script(wharf, "WharfManager");
-		GameObject list = Panel(wharf, "List");
-		GameObject second = Panel(wharf, "Preview");
-		GameObject third = Panel(wharf, "Opening");
-		GameObject fourth = Panel(wharf, "Cards");
+		GameObject list = Hide(wharf, "List");
+		GameObject second = Hide(wharf, "Preview");
+		GameObject third = Hide(wharf, "Opening");
+		GameObject fourth = Hide(wharf, "Cards");
 		Wire(manager, "wharfFirstObj", list);
 		Wire(manager, "wharfSecondObj", second);
 		Wire(manager, "wharfThirdObj", third);
@@ -582,7 +593,7 @@ public static partial class Scenes
 	/// <summary>The shop: coin and diamond tabs over one grid; closing goes through the top bar's back.</summary>
 	static GameObject ShopUI(GameObject container, GameObject top)
 	{
-		GameObject shop = Panel(container, "Shop");
+		GameObject shop = Hide(container, "Shop");
 		Component manager = Script(shop, "MainScreenShopManager");
 		UIToggle coin = Toggle(shop, "CoinToggle", 5, shop, "OnClickCoinButton");
 		coin.value = true;
@@ -660,7 +671,8 @@ public static partial class Scenes
 		GameObject go = new GameObject("MissionPrefab");
 		Component slot = Script(go, "MainScreenMissionSlot");
 		GameObject claim = Button(go, "GetButton", go, "OnClickGetMissionButton");
-		Wire(slot, "missionStateSprites", new GameObject[] { Headless.Child(go, "InComplete"), claim, Headless.Child(go, "Completed") });
+		claim.AddComponent<UISprite>();
+		Wire(slot, "missionStateSprites", new GameObject[] { Widget<UISprite>(go, "InComplete").gameObject, claim, Widget<UISprite>(go, "Completed").gameObject });
 		UISprite coin = Widget<UISprite>(go, "CoinReward");
 		UISprite diamond = Widget<UISprite>(go, "DiamondReward");
 		Wire(slot, "rewardTypeSprites", new UISprite[] { coin, diamond });
@@ -793,18 +805,12 @@ public static partial class Scenes
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
-	/// <summary>A named child that starts hidden.</summary>
+	/// <summary>A named child that starts hidden (a panel that the code or an opener shows).</summary>
 	static GameObject Hide(GameObject parent, string path)
 	{
 		GameObject go = Headless.Child(parent, path);
 		go.SetActive(false);
 		return go;
-	}
-
-	/// <summary>A panel: a child that starts hidden, shown by the code or by an opener.</summary>
-	static GameObject Panel(GameObject parent, string name)
-	{
-		return Hide(parent, name);
 	}
 
 	/// <summary>children prefix0..prefix(n-1), each with a T.</summary>

@@ -163,6 +163,10 @@ public class MainScreenMissionSlot : MonoBehaviour {
             default:
                 break;
         }
+        // The rewards are paid before the slot redraws with the next mission, so they belong to
+        // the mission just claimed.
+        MainScreenTopDataManager.instance.UpDateCoinLabel(coinNum);
+        MainScreenTopDataManager.instance.UpDateDiamonLabel(diamonNum);
         // A nextMissionId of 0 means the chain ends, so the slot stays and shows the completed
         // icon; otherwise the slot redraws with the saved data.
         if (missionData.nextMissionId == 0)
@@ -178,10 +182,5 @@ public class MainScreenMissionSlot : MonoBehaviour {
             missionData = MissionHelper.updateMissionData(missionData);
             SetData(missionData);
         }
-
-        // The rewards are read from the mission before it was updated, so they belong to the
-        // mission just claimed.
-        MainScreenTopDataManager.instance.UpDateCoinLabel(coinNum);
-        MainScreenTopDataManager.instance.UpDateDiamonLabel(diamonNum);
     }
 }

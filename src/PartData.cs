@@ -134,8 +134,8 @@ public class PartData
 	}
 	
 	/// <summary>
-	/// Matches with like and reads without decryption, unlike the other user reads; rows come back
-	/// raw, not merged with base data.
+	/// Matches the encrypted baseId with like and decrypts, as the other user reads do; rows come back
+	/// not merged with base data.
 	/// </summary>
 	public static List<PartData> getAllUserPartDataByBaseId(int baseId)
 	{
@@ -145,9 +145,9 @@ public class PartData
 		
 		string[] key = new string[]{"baseId"};
 		string[] operation = new string[]{"like"};
-		string[] value = new string[]{baseId.ToString()};
+		string[] value = new string[]{ToolsUtil.MD5EncryptString(baseId.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false))};
 		
-		List<PartData> list = ToolsUtil.parseDataTableToList(new PartData(), ToolsUtil.paresSqliteDataReaderToDataTable(sqlHelper.ReadTable("零件",key,operation,value),false));
+		List<PartData> list = ToolsUtil.parseDataTableToList(new PartData(), ToolsUtil.paresSqliteDataReaderToDataTable(sqlHelper.ReadTable("零件",key,operation,value),true));
 		
 		sqlHelper.CloseConnection();
 		

@@ -1,9 +1,11 @@
-// Stand-in for the waypoint data of track 4 (the game's WPCfgX4 is missing from the first commit):
-// plain generated geometry, a closed loop on the flat ground.
+// Stand-in for the waypoint data of the track RoadInfo.LevelCfg.TYPE_KUANGYEDUSHI (the game's WPCfgX4 is
+// missing from the first commit): plain generated geometry, one closed loop on the flat ground.
 public class WPCfgX4 : WPCfg
 {
 	public static RoadInfo.BranchInfo[] BuildRoad()
 	{
-		return new RoadInfo.BranchInfo[0];
+		RoadInfo.BranchInfo[] roadData = new RoadInfo.BranchInfo[1];
+		roadData[0].branch0 = CommAlg.mkStadium(660f, 50f, 40f, 10f);
+		return roadData;
 	}
 }

@@ -1,9 +1,11 @@
-// Stand-in for the waypoint data of track 6 (the game's WPCfgX6 is missing from the first commit):
-// plain generated geometry, a closed loop on the flat ground.
+// Stand-in for the waypoint data of the track RoadInfo.LevelCfg.TYPE_ZHONGGUOFENG (the game's WPCfgX6 is
+// missing from the first commit): plain generated geometry, one closed loop on the flat ground.
 public class WPCfgX6 : WPCfg
 {
 	public static RoadInfo.BranchInfo[] BuildRoad()
 	{
-		return new RoadInfo.BranchInfo[0];
+		RoadInfo.BranchInfo[] roadData = new RoadInfo.BranchInfo[1];
+		roadData[0].branch0 = CommAlg.mkStadium(640f, 75f, 40f, 10f);
+		return roadData;
 	}
 }
