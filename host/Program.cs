@@ -69,7 +69,7 @@ public static class Program
 		string arg = parts.Length > 1 ? parts[1].Trim() : null;
 		switch (parts[0]) {
 		case "click":
-			GameObject go = GameObject.Find(arg);
+			GameObject go = Find(arg);
 			if (go == null)
 				throw new ArgumentException("no active object " + arg);
 			if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled)
@@ -100,6 +100,17 @@ public static class Program
 		default:
 			throw new ArgumentException("unknown command " + parts[0]);
 		}
+	}
+
+	/// <summary>An active object by path; "path#n" is the n-th of several objects with the same path.</summary>
+	public static GameObject Find(string path)
+	{
+		int hash = path.LastIndexOf('#');
+		if (hash < 0)
+			return GameObject.Find(path);
+		string name = path.Substring(0, hash);
+		return Headless.AllObjects().Where(o => o.activeInHierarchy && Headless.PathOf(o) == name)
+			.Skip(int.Parse(path.Substring(hash + 1)) - 1).FirstOrDefault();
 	}
 
 	/// <summary>Lets the game run that long, frame by frame, in step with the clock as on the phone.</summary>

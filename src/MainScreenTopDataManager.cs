@@ -37,7 +37,7 @@ public class MainScreenTopDataManager : MonoBehaviour
 
 	void Start ()
 	{
-
+		NewPlayerGuideFunc.FirstMainScreenGuide ();
 	}
 
 	void OnEnable ()

@@ -24,6 +24,37 @@ public static class Game
 		return data;
 	}
 
+	static string launched;
+
+	/// <summary>A player's data folder after a first launch (made once by a real launch, then copied),
+	/// started and on the main screen, with the new-player guide already behind it when guided.</summary>
+	public static string MainScreen(bool guided = true)
+	{
+		if (launched == null) {
+			launched = Fresh();
+			Launch(launched);
+		}
+		string data = Fresh();
+		foreach (string file in Directory.GetFiles(launched))
+			File.Copy(file, Path.Combine(data, Path.GetFileName(file)));
+		Headless.Reset();
+		ToolsUtil.isLoadingOver = false;
+		NewPlayerGuideFunc.isNewPlayerGuide = true;
+		if (guided)
+			PlayerPrefs.SetInt("Guide", 1);
+		Program.Start(Root, data);
+		Application.LoadLevel("MainScreen");
+		Headless.Frame();
+		Headless.Frame();
+		return data;
+	}
+
+	/// <summary>Clicks an object as a player's touch would (the host's click command).</summary>
+	public static void Click(string path)
+	{
+		Program.Command("click " + path);
+	}
+
 	/// <summary>Starts the program on that data folder, as a new process would, and runs it until
 	/// the main screen is up (the boot scene waits three seconds of clock time).</summary>
 	public static void Launch(string data)

@@ -5,8 +5,10 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>An inspector-style callback: a method of a script, called by name.</summary>
+[System.Serializable]
 public class EventDelegate
 {
+	[System.Serializable]
 	public class Parameter
 	{
 		public Object obj;
