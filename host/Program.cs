@@ -39,8 +39,10 @@ public static class Program
 	public static string FindRoot()
 	{
 		string dir = AppDomain.CurrentDomain.BaseDirectory;
-		while (dir != null && !Directory.Exists(Path.Combine(dir, "Assets")))
-			dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+		while (dir != null && !Directory.Exists(Path.Combine(dir, "Assets"))) {
+			string up = Path.GetDirectoryName(dir.TrimEnd('/'));
+			dir = string.IsNullOrEmpty(up) ? null : up;
+		}
 		return dir ?? Directory.GetCurrentDirectory();
 	}
 

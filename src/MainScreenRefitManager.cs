@@ -370,10 +370,8 @@ public class MainScreenRefitManager : MonoBehaviour
 							}
 						} else {
 							List<PartData> userParts = PartData.getAllUserPartDataByBaseId (userCarData.getCarDataMessage ().gradeTokenId [i]);
-							// Requires strictly more parts than gradeTokenNumber, so owning
-							// exactly the required count still fails; the first gradeTokenNumber
-							// parts in list order are the ones chosen.
-							if (userParts.Count > userCarData.getCarDataMessage ().gradeTokenNumber [i]) {
+							// The first gradeTokenNumber parts in list order are the ones chosen.
+							if (userParts.Count >= userCarData.getCarDataMessage ().gradeTokenNumber [i]) {
 								consumeMaterial [i] = new int[userCarData.getCarDataMessage ().gradeTokenNumber [i]];
 								for (int count = 0; count < consumeMaterial[i].Length; count++) {
 									consumeMaterial [i] [count] = userParts [count].id;

@@ -156,6 +156,7 @@ public class UIPlayTween : MonoBehaviour
 		if (mTweens.Length == 0)
 		{
 			if (disableWhenFinished != DisableCondition.DoNotDisable) go.SetActive(false);
+			mTweens = null;
 			return;
 		}
 
