@@ -53,7 +53,7 @@ public static partial class Scenes
 		// The 3D part: the models the carousel clones by name, the car row it fills, the orbit camera.
 		GameObject allCars = new GameObject("AllCars");
 		foreach (string model in CarModels)
-			Headless.Child(allCars, model);
+			CarModel(Headless.Child(allCars, model));
 		GameObject cars = new GameObject("Cars");
 		GameObject carRow = Headless.Child(cars, "CarRow");
 		Component selectCar = Script(carRow, "MainScreenSelectCar");

@@ -15,6 +15,7 @@ public static partial class Scenes
 	{
 		Headless.Scenes[Boot] = BootScene;
 		RegisterMainScreen();
+		RegisterGameIn();
 		Headless.Prefabs["Loading/LoadingUIRoot"] = () => Prefab("LoadingUIRoot", "Loading");
 	}
 
