@@ -14,6 +14,7 @@ public static class Game
 	public static string Fresh()
 	{
 		Headless.Reset();
+		RacingUI.instance = new RacingUI();
 		string data = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Headless.PersistentDataPath = data;

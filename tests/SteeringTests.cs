@@ -14,7 +14,6 @@ public class SteeringTests
 	public void PressSteersHoldDriftsReleaseClears()
 	{
 		Game.Fresh();
-		RacingUI.instance = new RacingUI();
 		SteerButton left = Button(-1), right = Button(1);
 		Headless.Frame();
 
@@ -40,7 +39,6 @@ public class SteeringTests
 	public void TiltSteersWhicheverWayThePhoneIsHeld()
 	{
 		Game.Fresh();
-		RacingUI.instance = new RacingUI();
 		Headless.Add<SteerGravity>(new GameObject("SteerGravity"));
 
 		Headless.Acceleration = new Vector3(0.5f, -0.8f, 0f);
