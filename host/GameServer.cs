@@ -45,9 +45,4 @@ public class GameServer
 			context.Response.Close();
 		}
 	}
-
-	public void Stop()
-	{
-		listener.Stop();
-	}
 }
