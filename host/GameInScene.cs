@@ -24,8 +24,6 @@ public static partial class Scenes
 			"ParticleEffect/huohua", "ParticleEffect/huohua2", "ParticleEffect/luodihui", "GameIn/TimeObjectPrefab", "GameIn/AcceleObjPrefab", "DaoDan/missiles" })
 			Headless.Prefabs[path] = () => new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		Headless.Prefabs["WinGameOVer/SelectRewardSlot"] = SelectRewardSlotPrefab;
-		Headless.Prefabs["WinGameOVer/WinOverObject"] = () => TimeResultPrefab("WinOverObject", "GameOverUI");
-		Headless.Prefabs["CoinChallengeGameOver/CoinChallengeOverObject"] = () => TimeResultPrefab("CoinChallengeOverObject", "CoinChallengeGameOver");
 	}
 
 	static void GameInScene(string scene, RoadInfo.LevelCfg track)
@@ -167,6 +165,10 @@ public static partial class Scenes
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<UIButton>();
 		Set(Script(go, "SteerButton"), "nLRBtn", side);
+		Message(go, go, "OnButtonDown");
+		go.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
+		Message(go, go, "OnButtonnUp");
+		go.GetComponents<UIButtonMessage>()[1].trigger = UIButtonMessage.Trigger.OnRelease;
 		return go;
 	}
 
@@ -240,16 +242,6 @@ public static partial class Scenes
 		Wire(slot, "rewardSprite", face.AddComponent<UISprite>());
 		Move(slot, face, "nameLabel", "textureSpite", "numLabel");
 		Wire(slot, "materialSprite", Hide(face, "Material").AddComponent<UISprite>());
-		return go;
-	}
-
-	/// <summary>A timed result (the race time as mm:ss:hh on six digits) with its continue button.</summary>
-	static GameObject TimeResultPrefab(string name, string script)
-	{
-		GameObject go = new GameObject(name);
-		Component over = Script(go, script);
-		Wire(over, "timeSprite", Row<UISprite>(go, "Time", 6));
-		Button(go, "ContinueButton", go, "OnClickContinueButton");
 		return go;
 	}
 }

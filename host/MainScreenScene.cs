@@ -423,7 +423,6 @@ public static partial class Scenes
 		Wire(manager, "partHouseButton", Button(first, "PartHouseButton", refit, "OnClickPartHouseButton"));
 		Move(manager, Button(first, "GeneralTextureButton", refit, "OnClickGeneralTexture"), "usualSprite");
 		Move(manager, Button(first, "SpecialTextureButton", refit, "OnClickSpecialTexture"), "specialSprite");
-		Opener(first, "OldRefitButton", Headless.Child(refit, "Rifit"));
 
 		// The equipment view: the car's four component slots (engine, gearbox, tyre, nitro) and its score.
 		Component equipView = Script(partRefit, "MainScreenPartHouseManager");
@@ -462,35 +461,6 @@ public static partial class Scenes
 		Script(blueTexture, "MainScreenMapTextureSlot");
 		Button(blueTexture, "CloseButton", top, "OnClickBackButton");
 
-		// The older refit: four parts up to level 5 for coins (the price is the label's text), then
-		// the expert refit and the custom-plate panels.
-		GameObject rifit = Hide(refit, "Rifit");
-		GameObject carRemake = Hide(refit, "CarRemake");
-		GameObject carStyle = Hide(refit, "CarStyle");
-		Component rifitScript = Script(rifit, "MainScreenRifit");
-		Closer(rifit, "CloseButton", rifit);
-		string[] parts = { "engine", "drive", "tire", "Nitrogen" };
-		string[] handlers = { "OnClickEngineButton", "OnClickDriveButton", "OnClickTireButton", "OnClickNitrogenButton" };
-		string[] prices = { "1000", "800", "600", "1200" };
-		for (int i = 0; i < 4; i++) {
-			GameObject partButton = Button(rifit, char.ToUpper(parts[i][0]) + parts[i].Substring(1) + "Button", rifit, handlers[i]);
-			Move(rifitScript, partButton, parts[i] + "Sprite", parts[i] + "LevelSprite", parts[i] + "CoinLabel");
-			Widget<UILabel>(partButton, parts[i] + "CoinLabel").text = prices[i];
-		}
-		GameObject zhuanJia = Button(rifit, "ZhuanJiaButton", rifit, "OnClickZhuanJia");
-		Wire(rifitScript, "zhuanjiaSprite", zhuanJia.AddComponent<UISprite>());
-		zhuanJia.SetActive(false);
-		GameObject editor = Button(rifit, "CarEditorButton", rifit, "OnClickCarEditorButton");
-		Wire(rifitScript, "carEditorButton", editor.AddComponent<UISprite>());
-		editor.SetActive(false);
-		Wire(rifitScript, "carEditorObj", carRemake);
-		Wire(Script(carRemake, "MainScreenCarRemake"), "carStyleObj", carStyle);
-		Button(carRemake, "PlateButton", carRemake, "CarPlateCustomized");
-		Component style = Script(carStyle, "MainScreenCarStyle");
-		Wire(style, "editorCarPlate", Headless.Child(carStyle, "EditorCarPlate"));
-		Wire(style, "carPlateStyle", Hide(carStyle, "CarPlateStyle"));
-		Button(carStyle, "EditorTab", carStyle, "EditorCarPlate");
-		Button(carStyle, "StyleTab", carStyle, "CarPlateStyle");
 		return refit;
 	}
 

@@ -1,10 +1,9 @@
 // The start: stands in for the Unity player. It sets the paths, holds the scene and prefab tables
 // (Scenes.cs), loads the boot scene, runs frames and turns a person's commands into what the
-// player's touches and inspector-wired events would do.
+// player's touches, keys, tilts and typing would do through the scene's wiring.
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -62,7 +61,7 @@ public static class Program
 		Headless.Frame();
 	}
 
-	/// <summary>One command: click, call, wait, key, show or quit.</summary>
+	/// <summary>One command: click, press, release, type, tilt, wait, key, show or quit.</summary>
 	public static void Command(string line)
 	{
 		if (line.Length == 0)
@@ -71,17 +70,24 @@ public static class Program
 		string arg = parts.Length > 1 ? parts[1].Trim() : null;
 		switch (parts[0]) {
 		case "click":
-			GameObject go = Find(arg);
-			if (go == null)
-				throw new ArgumentException("no active object " + arg);
-			if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled)
-				throw new ArgumentException(arg + " is disabled");
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Touched(arg).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			Headless.Frame();
 			break;
-		case "call":
-			string[] call = arg.Split(new[] { ' ' }, 2);
-			Call(call[0], call.Length > 1 ? call[1] : null);
+		case "press":
+		case "release":
+			Touched(arg).SendMessage("OnPress", parts[0] == "press", SendMessageOptions.DontRequireReceiver);
+			Headless.Frame();
+			break;
+		case "type":
+			UIInput input = touched == null || !touched.activeInHierarchy ? null : touched.GetComponent<UIInput>();
+			if (input == null)
+				throw new ArgumentException("no text field touched");
+			input.value = arg ?? "";
+			Headless.Frame();
+			break;
+		case "tilt":
+			float[] xyz = arg.Split(' ').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			Headless.Acceleration = new Vector3(xyz[0], xyz[1], xyz[2]);
 			Headless.Frame();
 			break;
 		case "wait":
@@ -102,6 +108,20 @@ public static class Program
 		default:
 			throw new ArgumentException("unknown command " + parts[0]);
 		}
+	}
+
+	/// <summary>The object last touched: typing goes into it.</summary>
+	static GameObject touched;
+
+	/// <summary>The active object that a touch on that path reaches; a disabled collider takes none.</summary>
+	static GameObject Touched(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+			throw new ArgumentException("no active object " + path);
+		if (go.GetComponent<Collider>() != null && !go.GetComponent<Collider>().enabled)
+			throw new ArgumentException(path + " is disabled");
+		return touched = go;
 	}
 
 	/// <summary>An active object by path; "path#n" is the n-th of several objects with the same path.</summary>
@@ -125,24 +145,6 @@ public static class Program
 			if (left > TimeSpan.Zero)
 				System.Threading.Thread.Sleep(left);
 		}
-	}
-
-	/// <summary>What an inspector-wired event does: invokes Script.Method on the active instance.</summary>
-	public static object Call(string target, string arg)
-	{
-		int dot = target.LastIndexOf('.');
-		Type type = typeof(Language).Assembly.GetType(target.Substring(0, dot), true);
-		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-			.First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == (arg == null ? 0 : 1));
-		object instance = null;
-		if (!method.IsStatic) {
-			instance = UnityEngine.Object.FindObjectOfType(type);
-			if (instance == null)
-				throw new ArgumentException("no active " + type.Name);
-		}
-		object[] values = arg == null ? new object[0]
-			: new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-		return method.Invoke(instance, values);
 	}
 
 	/// <summary>The text stand-in for the screen: each active label's text and sprite's name, by path.</summary>

@@ -19,7 +19,7 @@ public class CarAndPanelTests
 	static UserCarData Car(int id) { return UserCarData.getUserCarDataList()[id]; }
 	static int Parts(int baseId) { return PartData.getAllUserPartDataByBaseId(baseId).Count; }
 	static void AddParts(int baseId, int n) { PartData.addPartDataMessage(PartData.getBasePartDataById(baseId), n, true); }
-	static void Call(string method) { Program.Command("call MainScreenTopDataManager." + method); }
+	static MainScreenTopDataManager Top { get { return MainScreenTopDataManager.instance; } }
 	static void Reload() { Application.LoadLevel("MainScreen"); Headless.Frame(); Headless.Frame(); }
 
 	static string Notice()
@@ -43,8 +43,8 @@ public class CarAndPanelTests
 	{
 		Game.MainScreen();
 		Assert.Equal(new[] { "5000", "50", "新手车队", "1" }, Labels(C + "Top/", "coinLabel", "diamonLabel", "playerName", "playerLevelLabel"));
-		Call("UpDateCoinLabel 300");
-		Call("UpDateDiamonLabel -20");
+		Top.UpDateCoinLabel(300);
+		Top.UpDateDiamonLabel(-20);
 		Assert.Equal(new[] { "5300", "30" }, Labels(C + "Top/", "coinLabel", "diamonLabel"));
 		Assert.Equal(new[] { 5300, 30 }, new[] { User().goldNumber, User().diamondsNumber });
 	}
@@ -53,7 +53,7 @@ public class CarAndPanelTests
 	public void ExperiencePastALevelPaysTheTeamLevelRewardAndShowsTheNotice()
 	{
 		Game.MainScreen();
-		Call("UpDatePlayerCurrentExp 150");
+		Top.UpDatePlayerCurrentExp(150);
 		Assert.Equal("车队等级提升至2\n奖励金币：1000\n奖励钻石：5", Notice());
 		Assert.Equal(new[] { "2", "6000" }, Labels(C + "Top/", "playerLevelLabel", "coinLabel"));
 		UserHelper user = User();
@@ -66,7 +66,7 @@ public class CarAndPanelTests
 		Game.MainScreen();
 		int[][] steps = { new[] { 99, 1, 5000 }, new[] { 100, 2, 6000 }, new[] { 4499, 9, 10500 }, new[] { 4500, 10, 15500 } };
 		foreach (int[] step in steps) {
-			Call("UpDatePlayerCurrentExp " + step[0]);
+			Top.UpDatePlayerCurrentExp(step[0]);
 			Assert.Equal(step[1], User().playerLevel);
 			Assert.Equal(step[2], User().goldNumber);
 		}
@@ -108,7 +108,7 @@ public class CarAndPanelTests
 	public void BuyingALockedCarWithCoinsUnlocksItAndItStaysTheChosenCar()
 	{
 		Game.MainScreen();
-		Call("UpDateCoinLabel 20000");
+		Top.UpDateCoinLabel(20000);
 		Game.Click(C + "SelectCar/RightButton");
 		Game.Click(C + "SelectCar/BuyButton");
 		Assert.Equal("是否花费20000金币购买这辆赛车？", Label("UI Root/GeneralButton(Clone)/descriptLabel"));
@@ -137,7 +137,7 @@ public class CarAndPanelTests
 		Assert.True(Car(1).isLocked && Car(2).isLocked);
 		Assert.Equal(new[] { 5000, 50 }, new[] { User().goldNumber, User().diamondsNumber });
 		Game.Click(C + "Top/CarPortButton");
-		Call("UpDateDiamonLabel 250");
+		Top.UpDateDiamonLabel(250);
 		Game.Click(C + "SelectCar/BuyButton");
 		Assert.Equal("是否花费300钻石购买这辆赛车？", Label("UI Root/GeneralButton(Clone)/descriptLabel"));
 		Game.Click("UI Root/GeneralButton(Clone)/EnsureButton");
@@ -193,11 +193,11 @@ public class CarAndPanelTests
 	{
 		Game.MainScreen();
 		FullyStrengthened();
-		Call("UpDateCoinLabel -2001");
+		Top.UpDateCoinLabel(-2001);
 		Game.Click(C + "Top/CarPortButton");
 		Game.Click(Strong);
 		Assert.Equal("金币不足", Notice());
-		Call("UpDateCoinLabel 1");
+		Top.UpDateCoinLabel(1);
 		AddParts(300104, 1);
 		AddParts(300105, 1);
 		Game.Click(Strong);
@@ -222,7 +222,7 @@ public class CarAndPanelTests
 			Game.Click(Strong);
 		Assert.Equal("钻石不足", Notice());
 		Assert.Equal(new[] { 5000, 5, 3 }, new[] { User().goldNumber, User().diamondsNumber, Car(2).stoneNumber });
-		Call("UpDateDiamonLabel 95");
+		Top.UpDateDiamonLabel(95);
 		Game.Click(Strong);
 		Game.Click(Strong);
 		Assert.Equal(new[] { "210Km/h", "420[FF0000FF]+0[-]", "0" }, Labels(R, "speedLabel", "totalScore", "carStrongPrice"));
@@ -235,13 +235,14 @@ public class CarAndPanelTests
 	public void TheProfileShowsLevelExperienceAndBadgeAndRenamesTheTeamMaskingSensitiveWords()
 	{
 		Game.MainScreen();
-		Call("UpDatePlayerCurrentExp 1000");
+		Top.UpDatePlayerCurrentExp(1000);
 		Game.Click(C + "Top/PlayerButton");
 		Assert.Equal("1000/1500", Label(C + "PlayerLevel/expLabel"));
 		Assert.Equal("car_tanchuang_dengji_jinshu5", Sprite(C + "PlayerLevel/LevelDigit0"));
 		Assert.Equal("car_xuanche_tanchuang_dengji_zhongji", Sprite(C + "PlayerLevel/carTeamLevelSprite"));
 		Game.Click(C + "PlayerLevel/RenameButton");
-		Program.Command("call UIInput.set_value 官方闪电");
+		Game.Click(C + "CarTeam/NameInput");
+		Program.Command("type 官方闪电");
 		Assert.Equal("**闪电", Label(C + "CarTeam/NameInput/Label"));
 		Game.Click(C + "CarTeam/EnsureButton");
 		Assert.False(On(C + "CarTeam"));
@@ -286,7 +287,8 @@ public class CarAndPanelTests
 		Game.Click(C + "Setting/ActiveCodeButton");
 		int before = Program.Server.Requests.Count;
 		Game.Click(C + "ActiveCode/ExchangeButton");
-		Program.Command("call UIInput.set_value KART2024");
+		Game.Click(C + "ActiveCode/exchangeCodeInput");
+		Program.Command("type KART2024");
 		Game.Click(C + "ActiveCode/ExchangeButton");
 		Program.Wait(1f);
 		lock (Program.Server.Requests)

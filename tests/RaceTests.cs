@@ -9,9 +9,9 @@ public class RaceTests
 	static void Steer(float wait, float hold)
 	{
 		Headless.Run(wait);
-		Program.Command("call SteerButton.OnButtonDown");
+		Program.Command("press " + Hud + "LeftButton");
 		Headless.Run(hold);
-		Program.Command("call SteerButton.OnButtonnUp");
+		Program.Command("release " + Hud + "LeftButton");
 	}
 
 	[Fact]

@@ -177,13 +177,26 @@ public class UIInput : MonoBehaviour
 	}
 }
 
-/// <summary>On a click, sends functionName to target (its own object if none), with the clicked object as the argument.</summary>
+/// <summary>On its trigger (a click, a press or a release), sends functionName to target (its own object if none), with the touched object as the argument.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
 	public GameObject target;
 	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
 
 	void OnClick ()
+	{
+		if (trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress (bool isPressed)
+	{
+		if (trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send();
+	}
+
+	void Send ()
 	{
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		if (target == null) target = gameObject;
