@@ -110,11 +110,9 @@ public static partial class Scenes
 		Wire(topButton, "MainScreenCarPortButton", carPort.GetComponent<UIButton>());
 		Move(topButton, carPort, "carPortSprite", "backSprite");
 		Hide(carPort, "backSprite");
-		// Depths 2 to 4 are the older refit panels, which set panelNum without pushing themselves.
+		// The scripts that open a panel deeper than the refit page set its entry themselves.
 		GameObject refitFirst = refit.transform.Find("RefitFirst").gameObject;
-		Wire(topButton, "panelObj", new GameObject[] {
-			selectCarUI, refitFirst, Headless.Child(refit, "Rifit"), Headless.Child(refit, "CarRemake"), Headless.Child(refit, "CarStyle"), null
-		});
+		Wire(topButton, "panelObj", new GameObject[] { selectCarUI, refitFirst, null, null, null, null });
 
 		Wire(objManager, "selectCarObj", selectCarUI);
 		Wire(objManager, "gameLevelSelectObj", gameLevelSelect);

@@ -53,22 +53,18 @@ public class CarAndPanelTests
 	public void ExperiencePastALevelPaysTheTeamLevelRewardAndShowsTheNotice()
 	{
 		Game.MainScreen();
-		Top.UpDatePlayerCurrentExp(150);
+		// A level is reached exactly at its need grade and not one below.
+		Top.UpDatePlayerCurrentExp(99);
+		Assert.Equal(new[] { 1, 5000 }, new[] { User().playerLevel, User().goldNumber });
+		Top.UpDatePlayerCurrentExp(100);
 		Assert.Equal("车队等级提升至2\n奖励金币：1000\n奖励钻石：5", Notice());
 		Assert.Equal(new[] { "2", "6000" }, Labels(C + "Top/", "playerLevelLabel", "coinLabel"));
 		UserHelper user = User();
-		Assert.Equal(new[] { 2, 150, 6000, 55 }, new[] { user.playerLevel, user.currentExp, user.goldNumber, user.diamondsNumber });
-	}
-
-	[Fact]
-	public void ALevelIsReachedExactlyAtItsNeedGradeAndNotOneBelow()
-	{
-		Game.MainScreen();
-		int[][] steps = { new[] { 99, 1, 5000 }, new[] { 100, 2, 6000 }, new[] { 4499, 9, 10500 }, new[] { 4500, 10, 15500 } };
+		Assert.Equal(new[] { 2, 100, 6000, 55 }, new[] { user.playerLevel, user.currentExp, user.goldNumber, user.diamondsNumber });
+		int[][] steps = { new[] { 4499, 9, 10500 }, new[] { 4500, 10, 15500 } };
 		foreach (int[] step in steps) {
 			Top.UpDatePlayerCurrentExp(step[0]);
-			Assert.Equal(step[1], User().playerLevel);
-			Assert.Equal(step[2], User().goldNumber);
+			Assert.Equal(new[] { step[1], step[2] }, new[] { User().playerLevel, User().goldNumber });
 		}
 		// The top level of the table must still load the main screen and the profile.
 		Reload();
@@ -76,6 +72,21 @@ public class CarAndPanelTests
 		Game.Click(C + "Top/PlayerButton");
 		Assert.Equal("car_tanchuang_dengji_jinshu1", Sprite(C + "PlayerLevel/LevelDigit0"));
 		Assert.Equal("car_tanchuang_dengji_jinshu0", Sprite(C + "PlayerLevel/LevelDigit1"));
+	}
+
+	[Fact]
+	public void TouchingTheCarHidesTheScreenToTurnTheCameraAndBackRestoresIt()
+	{
+		Game.MainScreen();
+		Behaviour orbit = GameObject.Find("CameraPivot/Main Camera").GetComponent<CarRotateCamera>();
+		Game.Click(C + "ViewCar");
+		Assert.False(On(C + "SelectCar"));
+		Assert.True(orbit.enabled);
+		Game.Click(C + "ViewCar/BackButton");
+		Headless.Run(1f);
+		Assert.True(On(C + "SelectCar"));
+		Assert.False(orbit.enabled);
+		Assert.False(On(C + "ViewCar/BackButton"));
 	}
 
 	[Fact]

@@ -18,6 +18,13 @@ public class DataTests
 		Assert.Equal(5000, user.goldNumber);
 		Assert.Equal("新手车队", user.carTeamName);
 		Assert.False(DataBaseControllerHelper.isNeedToUpdate(ToolsUtil.getVserionName(), ToolsUtil.getVserionCode() + "", new SQLiteUserHelper("userdatabase.db"), true));
+		// The player's values are stored encrypted and read back plain.
+		SQLiteUserHelper db = new SQLiteUserHelper("userdatabase.db");
+		DataTable raw = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadFullTable("用户"), false);
+		Assert.NotEqual("5000", raw.Rows[0]["goldNumber"].ToString());
+		DataTable plain = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadDecryptTableById("用户", "1"), true);
+		Assert.Equal("5000", plain.Rows[0]["goldNumber"].ToString());
+		db.CloseConnection();
 
 		user.goldNumber = 1234;
 		user.saveUserMessage(false);
@@ -46,20 +53,6 @@ public class DataTests
 		user.initUserMessage();
 		Assert.Equal(777, user.goldNumber);
 		Assert.Equal("闪电", user.carTeamName);
-	}
-
-	[Fact]
-	public void UserValuesAreStoredEncryptedAndReadBackPlain()
-	{
-		string data = Game.Fresh();
-		Game.Launch(data);
-		SQLiteUserHelper db = new SQLiteUserHelper("userdatabase.db");
-		db.UpdateEncryptValuesById("用户", new[] { "diamondsNumber" }, new[] { "88" }, "1").Close();
-		DataTable raw = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadFullTable("用户"), false);
-		Assert.NotEqual("88", raw.Rows[0]["diamondsNumber"].ToString());
-		DataTable plain = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadDecryptTableById("用户", "1"), true);
-		Assert.Equal("88", plain.Rows[0]["diamondsNumber"].ToString());
-		db.CloseConnection();
 	}
 
 	[Fact]

@@ -10,11 +10,14 @@ public static class Game
 {
 	public static readonly string Root = Program.FindRoot();
 
-	/// <summary>Resets the engine and points it at a new empty data folder; returns that folder.</summary>
+	/// <summary>Resets the engine and the game's session state (as a new process would) and points it at a new
+	/// empty data folder; returns that folder.</summary>
 	public static string Fresh()
 	{
 		Headless.Reset();
 		RacingUI.instance = new RacingUI();
+		foreach (string tip in new[] { "isFirstEatNItro", "isFirstDriftNitro", "isFirstAccBord" })
+			typeof(NewPlayerGuideFunc).GetField(tip, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 		string data = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Headless.PersistentDataPath = data;

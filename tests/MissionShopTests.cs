@@ -98,40 +98,29 @@ public class MissionShopTests
 	[Fact]
 	public void VipPanelShowsTheTierFromTheMoneyPaidItsPerksPackAndTheNextTier()
 	{
-		Game.MainScreen();
-		UserHelper user = User();
-		user.rechargeMoney = 1000;
-		user.saveUserMessage(false);
-		Game.Click(Ui + "Top/VipButton");
-		string[] shown = Program.Show();
-		Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu1]", shown);
+		// A tier starts exactly at its threshold; 1000 paid is shown in full below.
+		int[] paid = { 599, 600, 9999, 10000, 1000 }, tiers = { 0, 1, 2, 3, 1 };
+		string[] label = { "再充值1分即可成为VIP1", "再充值2400分即可成为VIP2", "再充值1分即可成为VIP3", "已达到最高VIP等级", "再充值2000分即可成为VIP2" };
+		string[] shown = null;
+		for (int i = 0; i < paid.Length; i++) {
+			Game.MainScreen();
+			UserHelper user = User();
+			user.rechargeMoney = paid[i];
+			user.saveUserMessage(false);
+			Game.Click(Ui + "Top/VipButton");
+			shown = Program.Show();
+			Assert.Contains(Ui + "Vip/vipLevelLabel = \"" + label[i] + "\"", shown);
+			Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu" + tiers[i] + "]", shown);
+			Assert.Equal(tiers[i] == 0 ? 0 : 2, GameObject.Find(Ui + "Vip/CurrentPack/Grid").transform.childCount);
+			Assert.Equal(tiers[i], User().vipLevel);
+		}
 		Assert.Contains(Ui + "Vip/VipAdd0 = \"金币奖励加成25%\"", shown);
 		Assert.Contains(Ui + "Vip/VipAdd2 = \"翻牌次数+1\"", shown);
 		Assert.Equal(2, shown.Count(s => s.StartsWith(Ui + "Vip/CurrentPack/Grid/VipPackSlot(Clone)/getedSprite")));
-		Assert.Contains(Ui + "Vip/vipLevelLabel = \"再充值2000分即可成为VIP2\"", shown);
 		Assert.Equal(400f / 2400f, GameObject.Find(Ui + "Vip/vipSlider").GetComponent<UISlider>().value, 4);
 		Assert.Contains(Ui + "Vip/NextVipLevel0 [car_vip_shu2]", shown);
 		Assert.Contains(Ui + "Vip/NextVipAdd3 = \"翻牌奖励+1倍\"", shown);
 		Assert.Equal(2, shown.Count(s => s.StartsWith(Ui + "Vip/NextPack/Grid/VipPackSlot(Clone)/rewardType")));
-		Assert.Equal(1, User().vipLevel);
-	}
-
-	[Fact]
-	public void VipTierStartsExactlyAtItsThreshold()
-	{
-		int[] paid = { 599, 600, 9999, 10000 };
-		string[] label = { "再充值1分即可成为VIP1", "再充值2400分即可成为VIP2", "再充值1分即可成为VIP3", "已达到最高VIP等级" };
-		for (int tier = 0; tier < paid.Length; tier++) {
-			Game.MainScreen();
-			UserHelper user = User();
-			user.rechargeMoney = paid[tier];
-			user.saveUserMessage(false);
-			Game.Click(Ui + "Top/VipButton");
-			Assert.Contains(Ui + "Vip/vipLevelLabel = \"" + label[tier] + "\"", Program.Show());
-			Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu" + tier + "]", Program.Show());
-			Assert.Equal(tier == 0 ? 0 : 2, GameObject.Find(Ui + "Vip/CurrentPack/Grid").transform.childCount);
-			Assert.Equal(tier, User().vipLevel);
-		}
 	}
 
 	[Fact]
@@ -199,15 +188,18 @@ public class MissionShopTests
 	public void StoryDialogueShowsLineByLineWithAlternatingSpeakersAndClosesAfterTheLast()
 	{
 		Game.MainScreen();
-		ChatData[] lines = new ChatData().getChatList(File.ReadAllText(Path.Combine(Game.Root, "Assets/Resources/JsonFile/mapChatJson/chat1_1.json"))).ToArray();
+		string[] lines = {
+			"新人，欢迎加入车队！第一章的比赛马上就要开始了。", "终于轮到我上场了，这条赛道我早就想跑一跑。",
+			"别大意，弯道很多，记得在出弯的时候用氮气加速。", "放心吧，漂移过弯可是我的拿手好戏。",
+			"赢下比赛能拿到金币和零件，回来就能改装你的赛车。", "那就出发吧，终点见！" };
 		for (int i = 0; i < lines.Length; i++) {
-			string side = lines[i].isLeft ? "left" : "right";
+			string side = i % 2 == 0 ? "left" : "right", other = i % 2 == 0 ? "right" : "left";
 			string[] shown = Program.Show();
-			Assert.Contains(Ui + "Chat/chatLabel = \"" + lines[i].peopleChatWord + "\"", shown);
-			Assert.Contains(Ui + "Chat/" + side + "Icon [" + lines[i].peopleIcon + "]", shown);
-			Assert.Contains(Ui + "Chat/" + side + "PeopleName = \"" + (lines[i].peopleId == 0 ? "终 极" : "狂 飙") + "\"", shown);
+			Assert.Contains(Ui + "Chat/chatLabel = \"" + lines[i] + "\"", shown);
+			Assert.Contains(Ui + "Chat/" + side + "Icon [car_juqing_touxiang" + i % 2 + "]", shown);
+			Assert.Contains(Ui + "Chat/" + side + "PeopleName = \"" + (i % 2 == 0 ? "终 极" : "狂 飙") + "\"", shown);
 			if (i > 0)
-				Assert.DoesNotContain(shown, s => s.StartsWith(Ui + "Chat/" + (lines[i].isLeft ? "right" : "left") + "Icon "));
+				Assert.DoesNotContain(shown, s => s.StartsWith(Ui + "Chat/" + other + "Icon "));
 			Game.Click(Ui + "Chat/NextButton");
 		}
 		Assert.Null(Program.Find(Ui + "Chat"));

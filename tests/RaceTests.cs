@@ -44,4 +44,30 @@ public class RaceTests
 		Assert.Equal(40, user.currentExp);
 		Assert.Equal(2, PlayerPrefs.GetInt("Guide"));
 	}
+
+	[Fact]
+	public void PauseStopsTheRaceItsSettingsSwitchTheControlAndContinueOrBackLeaveIt()
+	{
+		Game.MainScreen();
+		Game.Click(Ui + "SelectCar/StartButton");
+		Game.Click(Ui + "GameLevelSelect/ModeSelect/CareerButton");
+		Game.Click(Ui + "GameLevelSelect/Career/CareerList/Panel/Grid/Chapter1/Level1");
+		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
+		Headless.Run(16f);
+		Game.Click(Hud + "PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Game.Click(Hud + "Pause/ControlToggle");
+		Game.Click(Hud + "Pause/MusicToggle");
+		Assert.Equal(new[] { 2, 1 }, new[] { PlayerPrefs.GetInt("CarControl"), PlayerPrefs.GetInt("Music") });
+		Assert.Null(Program.Find(Hud + "LeftButton"));
+		Assert.NotNull(Program.Find(Hud + "DriftButton"));
+		Game.Click(Hud + "Pause/ContinueButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Program.Find(Hud + "Pause"));
+
+		Game.Click(Hud + "PauseButton");
+		Game.Click(Hud + "Pause/BackButton");
+		Headless.Run(3f);
+		Assert.Equal("MainScreen", Application.loadedLevelName);
+	}
 }
