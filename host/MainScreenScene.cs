@@ -456,8 +456,20 @@ public static partial class Scenes
 		Wire(advanceManager, "leftStarSprites", Row<UISprite>(advance, "LeftStar", 5));
 		Wire(advanceManager, "rightStarSprites", Row<UISprite>(advance, "RightStar", 5));
 		Wire(advanceManager, "advanceGrid", Widget<UIGrid>(advance, "Grid"));
-		Button(advance, "AdvanceButton", advance, "OnClickAdvanceButton");
+		GameObject advanceButton = Button(advance, "AdvanceButton", advance, "OnClickAdvanceButton");
 		Closer(advance, "CloseButton", advance);
+
+		// The sale panel is the component's detail: its strengthen, equip and forge (advance) buttons,
+		// shared by both part house managers, call the equipment view's handlers.
+		UIButton[] componentButtons = {
+			Delegate(sale, "StrongButton", equipView, "OnClickStrongButton"), Delegate(sale, "EquipButton", equipView, "OnClickEquipButton"),
+			Delegate(sale, "StrikeButton", equipView, "OnClickStrikeButton"), advanceButton.GetComponent<UIButton>()
+		};
+		foreach (Component view in new[] { equipView, partHouse.GetComponent("MainScreenPartHouseManager") }) {
+			string[] fields = { "strongButton", "equipButton", "strikeButton", "advanceButton" };
+			for (int i = 0; i < fields.Length; i++)
+				Wire(view, fields[i], componentButtons[i]);
+		}
 
 		Script(blueTexture, "MainScreenMapTextureSlot");
 		Button(blueTexture, "CloseButton", top, "OnClickBackButton");
@@ -846,6 +858,17 @@ public static partial class Scenes
 		go.AddComponent<UIButton>();
 		Message(go, target, method);
 		return go;
+	}
+
+	/// <summary>A button whose UIButton calls the script's method on a touch (an onClick wired in the inspector), also while the script's panel is hidden.</summary>
+	static UIButton Delegate(GameObject parent, string path, Component script, string method)
+	{
+		GameObject go = Headless.Child(parent, path);
+		go.AddComponent<BoxCollider>();
+		UIButton button = go.AddComponent<UIButton>();
+		if (script != null)
+			button.onClick.Add(new EventDelegate((MonoBehaviour)script, method));
+		return button;
 	}
 
 	/// <summary>A toggle of a radio group whose touch also sends method to target.</summary>

@@ -41,6 +41,12 @@ public class CareerDataManager : MonoBehaviour
 
     private void OnEnable()
     {
+        // Start places the marker and scrolls once; a later opening that asks for a marker (the
+        // part's "go to level") does it again.
+        if (instance == this && PlayerPrefs.GetInt("isSign", 1) == 0)
+        {
+            Start();
+        }
     }
     // Use this for initialization
     void Start()

@@ -62,8 +62,10 @@ public class MainScreenAdvanceManager : MonoBehaviour {
 
 		nextComponentData = ComponentData.getUpComponentData(_componentData.componentGradeToId);
 
-		// The upgraded data takes the owned component's id, so it is saved under that record.
+		// The upgraded data takes the owned component's id and its equipped flag, so it is saved
+		// under that record and stays on the car.
 		nextComponentData.id = _componentData .id;
+		nextComponentData.isUsed = _componentData.isUsed;
 		switch(nextComponentData.componentType)
 		{
 		case 0:rightTextureSprite.spriteName = "car_gaizhuang_yinqing";
@@ -89,8 +91,11 @@ public class MainScreenAdvanceManager : MonoBehaviour {
 		}
 		
 
-		// One material slot per componentLevelUpID entry. The grid is enabled afterwards so it
-		// lays them out.
+		// One material slot per componentLevelUpID entry, in place of the last opening's. The grid
+		// is enabled afterwards so it lays them out.
+		for(int i = 0;i<advanceGrid.transform.childCount;i++){
+			Destroy(advanceGrid.transform.GetChild(i).gameObject);
+		}
 		for(int i = 0;i<_componentData.componentLevelUpID.Length;i++){
 			GameObject go = Instantiate(Resources.Load ("MainScreenPrefabs/MainScreenAdvanceMaterialPrefab/AdvanceMaterialSlot") as GameObject) as GameObject;
 			go.transform.parent = advanceGrid.transform;
@@ -129,9 +134,22 @@ public class MainScreenAdvanceManager : MonoBehaviour {
 		{
 			gameObject.SetActive(false);
 			MainScreenPartHouseManager.instance.advanceButton.enabled = false;
-			// On success the panel and button are disabled before the upgraded data is saved.
+			// On success the panel and button are disabled, the first componentLevelUpConsume
+			// parts of each material are taken, then the upgraded data is saved.
+			List<int> partIds = new List<int>();
+			for(int i = 0;i<componentData.componentLevelUpID.Length;i++){
+				List<PartData> userParts = PartData.getAllUserPartDataByBaseId(componentData.componentLevelUpID[i]);
+				for(int j = 0;j<componentData.componentLevelUpConsume[i];j++){
+					partIds.Add(userParts[j].id);
+				}
+			}
+			PartData.deleteUserPartDataMessageByIds(partIds.ToArray());
 			componentData = nextComponentData;
 			componentData.updataComponentMessage(componentData);
+			// The garage and the part house show the upgraded component; the sale panel of the old
+			// one closes.
+			MainScreenPartHouseManager.instance.UpdateEquipment();
+			MainScreenPartHouseManager.instance.saleObj.GetComponent<MainScreenSellSlot>().OnClickCloseButton();
 		}else{
 
 			GeneralUtil.GeneralNotice(MyLocalization.getMessageByKey("MATERIALNOENOUGH",Language.chinese),false);

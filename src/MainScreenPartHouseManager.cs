@@ -84,7 +84,7 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 	
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		
 		if (_componentSlot == null)
 		{
@@ -101,8 +101,9 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 			//加载主场车辆界面加载过程 prefab
 			batchSaleSlot = Resources.Load("MainScreenPrefabs/MainScreenCarPartPrefab/BatchComponentSlot") as GameObject;
 		}
-		
-		
+	}
+
+	void Start () {
 		// Runs after SetUserCarData only if that was called before Start; otherwise the score
 		// starts from empty equipment slots.
 		EquipmentScore();
@@ -420,16 +421,15 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// _code is '|'-separated, and a first field of "0" means success. Capacity is reread from
-	/// storage, raised by 10 and saved. The label reuses currentNum from the page that set it last.
+	/// _code is '|'-separated, and a first field of "0" means success. Capacity is raised by 10 on
+	/// the top bar's copy of the user and saved. The label reuses currentNum from the page that set it last.
 	/// </summary>
 	public void AddPackResult(string _code){
 		string[] _codeStr = _code.Split(new Char [] { '|' });
 		
 		if(_codeStr[0].Equals("0"))
 		{	// 更新本地数据
-			UserHelper _userHelper = new UserHelper();
-			_userHelper.initUserMessage();
+			UserHelper _userHelper = MainScreenTopDataManager.instance.userHelper;
 			int _packCapacity = _userHelper.packCapacity + 10;
 			string _packSize = totalNumLabel.text;
 			
@@ -502,7 +502,7 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 	/// <summary>
 	/// An empty sale list just closes the panel. Whether the list holds components or parts is
 	/// decided by its first slot alone. Each item is deleted from local storage and its sale price
-	/// is credited one at a time. ShowHouseSlot then rebuilds the grids, because the counts have
+	/// is credited one at a time, a component's in coins or diamonds by its sale token. ShowHouseSlot then rebuilds the grids, because the counts have
 	/// changed.
 	/// </summary>
 	public void EnsureBatchSaleResult(){
@@ -529,7 +529,11 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 				_componentDataTemp.deleteCompontMessage();
 				
 				// 更新coin
-				MainScreenTopDataManager.instance.UpDateCoinLabel(_componentDataTemp.componentSalePrice);
+				if (_componentDataTemp.componentSaleTokenID == 100003){
+					MainScreenTopDataManager.instance.UpDateCoinLabel(_componentDataTemp.componentSalePrice);
+				} else {
+					MainScreenTopDataManager.instance.UpDateDiamonLabel(_componentDataTemp.componentSalePrice);
+				}
 				
 			}
 			
@@ -557,13 +561,79 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 		batchSaleObj.SetActive(false);
 	}
 	
+	
+	/// <summary>
+	/// Strengthens the component of the sale panel one level, from 1 up to
+	/// componentStrongTotalLevel + 1 (one componentAttribute row each). Each step costs
+	/// componentStrongConsume of componentStrongTokenID at the place of the current level: 100003
+	/// coins, otherwise diamonds.
+	/// </summary>
 	public void OnClickStrongButton()
 	{
+		ComponentData _componentData = saleObj.GetComponent<MainScreenSellSlot>().componentData;
+		if (_componentData.componentStrongLevel > _componentData.componentStrongTotalLevel){
+			GeneralUtil.GeneralNotice(MyLocalization.getMessageByKey("TOPADVENCE",Language.chinese),false);
+			return;
+		}
+		int _price = _componentData.componentStrongConsume[_componentData.componentStrongLevel - 1];
+		if (_componentData.componentStrongTokenID[_componentData.componentStrongLevel - 1] == 100003){
+			if (MainScreenTopDataManager.instance.userHelper.goldNumber < _price){
+				GeneralUtil.GeneralNotice(MyLocalization.getMessageByKey("NOENOUGHCOIN",Language.chinese),true);
+				return;
+			}
+			MainScreenTopDataManager.instance.UpDateCoinLabel(-_price);
+		} else {
+			if (MainScreenTopDataManager.instance.userHelper.diamondsNumber < _price){
+				GeneralUtil.GeneralNotice(MyLocalization.getMessageByKey("NOENOUGHDIAMON",Language.chinese),true);
+				return;
+			}
+			MainScreenTopDataManager.instance.UpDateDiamonLabel(-_price);
+		}
+		_componentData.componentStrongLevel ++;
+		_componentData.updataComponentMessage(_componentData);
+		UpdateEquipment();
 	}
+	/// <summary>
+	/// Forging opens the advance panel on the component of the sale panel; a top component has no
+	/// next one.
+	/// </summary>
 	public void OnClickStrikeButton()
 	{
+		ComponentData _componentData = saleObj.GetComponent<MainScreenSellSlot>().componentData;
+		if (_componentData.componentIsTop){
+			GeneralUtil.GeneralNotice(MyLocalization.getMessageByKey("TOPADVENCE",Language.chinese),false);
+			return;
+		}
+		advanceObj.SetActive(true);
+		advanceObj.GetComponent<MainScreenAdvanceManager>().SetComponentData(_componentData);
 	}
+	/// <summary>
+	/// Puts the component of the sale panel in the car's slot for its type (componentType is the
+	/// place in componetIds); the one it replaces is no longer used. A used component stays put.
+	/// </summary>
 	public void OnClickEquipButton()
 	{
+		ComponentData _componentData = saleObj.GetComponent<MainScreenSellSlot>().componentData;
+		if (_componentData.isUsed){
+			return;
+		}
+		ComponentData _usedComponentData = userCarData.GetCarHaveComponentData()[_componentData.componentType];
+		if (_usedComponentData != null){
+			_usedComponentData.isUsed = false;
+			_usedComponentData.updataComponentMessage(_usedComponentData);
+		}
+		_componentData.isUsed = true;
+		_componentData.updataComponentMessage(_componentData);
+		userCarData.componetIds[_componentData.componentType] = _componentData.id;
+		userCarData.saveUserCarDataMessage();
+		UpdateEquipment();
+	}
+	
+	// 刷新车辆装备、评分，配件列表下次显示时重建
+	public void UpdateEquipment(){
+		MainScreenPartHouseManager _equipment = MainScreenRefitManager.instance.partRefitObj.GetComponent<MainScreenPartHouseManager>();
+		_equipment.SetUserCarData(userCarData);
+		_equipment.EquipmentScore();
+		MainScreenRefitManager.instance.partHouseObj.GetComponent<MainScreenPartHouseManager>().isRefresh = true;
 	}
 }

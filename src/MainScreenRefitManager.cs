@@ -120,12 +120,10 @@ public class MainScreenRefitManager : MonoBehaviour
 
 			// Sprite name follows the car id offset by 3; e.g. id 2 gives suffix 5.
 			specialSprite.spriteName = "car_gaizhuang1_tushi" + (userCarData.id + 3);
-			int generalTextureNum = 0;
-			int specialTextureNum = 0;
+			// The blueprints held of the grade-up's common (gradeTokenId[2]) and special (gradeTokenId[1]) parts.
+			int generalTextureNum = PartData.getAllUserPartDataByBaseId (userCarData.getCarDataMessage ().gradeTokenId [2]).Count;
+			int specialTextureNum = PartData.getAllUserPartDataByBaseId (userCarData.getCarDataMessage ().gradeTokenId [1]).Count;
 
-			
-
-			// Both counts stay zero here, so the labels always show 0.
 			specialSpriteNum.text = specialTextureNum.ToString ();
 			usualSpriteNum.text = generalTextureNum.ToString ();
 			return;
@@ -141,6 +139,7 @@ public class MainScreenRefitManager : MonoBehaviour
 		public void SetCarData (UserCarData _userCarData)
 		{
 			userCarData = _userCarData;//当前车
+			MainScreenPartHouseManager.userCarData = _userCarData;
 			if (userCarData.getCarDataMessage ().isCanGrade == false) {
 				maxStrongSprite.gameObject.SetActive (true);
 				strongOrAdvence.gameObject.SetActive (false);
@@ -218,6 +217,7 @@ public class MainScreenRefitManager : MonoBehaviour
 			}
 			#endregion
 			updateCarMessage (userCarData);
+			GetTextureNum ();
 		}
 
 		//设置特殊显示的.

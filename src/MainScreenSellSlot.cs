@@ -11,7 +11,8 @@ public class MainScreenSellSlot : MonoBehaviour
 	public UILabel salePriceLabel;
 	public UISprite saleTokenSprite;
 
-	private ComponentData componentData;
+	// The component shown, which the part house's strengthen, equip and forge buttons act on.
+	[HideInInspector] public ComponentData componentData;
 	// The equipment slot that opened this panel, or null when it was opened from the part house
 	// list.
 	private GameObject componentSlotObj;
@@ -20,6 +21,7 @@ public class MainScreenSellSlot : MonoBehaviour
 	{
 		componentData = _componentData;
 		componentSlotObj = _componentSlotObj;
+		MainScreenPartHouseManager.instance.strongButton.isEnabled = true;
 		componentName.text = componentData.componentName;
 		salePriceLabel.text = componentData.componentSalePrice.ToString ();
 		if (componentData.componentSaleTokenID == 100003) {

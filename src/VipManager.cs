@@ -20,7 +20,7 @@ public class VipManager : MonoBehaviour {
     private GameObject vipRewardPack;
     private GameObject vipRewardPackSlot;
     private List<VipData> vipDataList = new List<VipData>();
-    private UserHelper userHelper = new UserHelper();
+    private UserHelper userHelper;
 
     void Awake()
     {
@@ -47,9 +47,9 @@ public class VipManager : MonoBehaviour {
             Destroy(nextVipPackGrid.GetChild(i).gameObject);
         }
 
-        // User data is reloaded on every enable so that a recharge made while the panel was hidden
-        // moves the tier.
-        userHelper.initUserMessage();
+        // The top bar's copy of the user, which a recharge raises and every save writes, is taken
+        // on every enable so that a recharge made while the panel was hidden moves the tier.
+        userHelper = MainScreenTopDataManager.instance.userHelper;
         // Reaching the top tier's totalMoney skips the next-tier section, because there is no
         // entry at index Count to compare against.
         if (userHelper.rechargeMoney >= vipDataList[vipDataList.Count - 1].totalMoney)//如果充值金额大于最高级别的vip levelMoney
