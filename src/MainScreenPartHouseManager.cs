@@ -422,7 +422,8 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// _code is '|'-separated, and a first field of "0" means success. Capacity is raised by 10 on
-	/// the top bar's copy of the user and saved. The label reuses currentNum from the page that set it last.
+	/// the top bar's copy of the user and saved. The label reuses currentNum from the page that set
+	/// it last.
 	/// </summary>
 	public void AddPackResult(string _code){
 		string[] _codeStr = _code.Split(new Char [] { '|' });
@@ -502,8 +503,8 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 	/// <summary>
 	/// An empty sale list just closes the panel. Whether the list holds components or parts is
 	/// decided by its first slot alone. Each item is deleted from local storage and its sale price
-	/// is credited one at a time, a component's in coins or diamonds by its sale token. ShowHouseSlot then rebuilds the grids, because the counts have
-	/// changed.
+	/// is credited one at a time, a component's in coins or diamonds by its sale token.
+	/// ShowHouseSlot then rebuilds the grids, because the counts have changed.
 	/// </summary>
 	public void EnsureBatchSaleResult(){
 		// 获取配件属性集
@@ -560,7 +561,6 @@ public class MainScreenPartHouseManager : MonoBehaviour {
 	public void CloseBatchButton(){
 		batchSaleObj.SetActive(false);
 	}
-	
 	
 	/// <summary>
 	/// Strengthens the component of the sale panel one level, from 1 up to

@@ -120,7 +120,8 @@ public class MainScreenRefitManager : MonoBehaviour
 
 			// Sprite name follows the car id offset by 3; e.g. id 2 gives suffix 5.
 			specialSprite.spriteName = "car_gaizhuang1_tushi" + (userCarData.id + 3);
-			// The blueprints held of the grade-up's common (gradeTokenId[2]) and special (gradeTokenId[1]) parts.
+			// The blueprints held of the grade-up's common (gradeTokenId[2]) and special
+			// (gradeTokenId[1]) parts.
 			int generalTextureNum = PartData.getAllUserPartDataByBaseId (userCarData.getCarDataMessage ().gradeTokenId [2]).Count;
 			int specialTextureNum = PartData.getAllUserPartDataByBaseId (userCarData.getCarDataMessage ().gradeTokenId [1]).Count;
 

@@ -99,7 +99,7 @@ public class MissionShopTests
 	public void VipPanelShowsTheTierFromTheMoneyPaidItsPerksPackAndTheNextTier()
 	{
 		Game.MainScreen();
-		UserHelper user = User();
+		UserHelper user = MainScreenTopDataManager.instance.userHelper;
 		user.rechargeMoney = 1000;
 		user.saveUserMessage(false);
 		Game.Click(Ui + "Top/VipButton");
@@ -123,7 +123,7 @@ public class MissionShopTests
 		string[] label = { "再充值1分即可成为VIP1", "再充值2400分即可成为VIP2", "再充值1分即可成为VIP3", "已达到最高VIP等级" };
 		for (int tier = 0; tier < paid.Length; tier++) {
 			Game.MainScreen();
-			UserHelper user = User();
+			UserHelper user = MainScreenTopDataManager.instance.userHelper;
 			user.rechargeMoney = paid[tier];
 			user.saveUserMessage(false);
 			Game.Click(Ui + "Top/VipButton");
