@@ -104,7 +104,7 @@ public class MissionShopTests
 		string[] shown = null;
 		for (int i = 0; i < paid.Length; i++) {
 			Game.MainScreen();
-			UserHelper user = User();
+			UserHelper user = MainScreenTopDataManager.instance.userHelper;
 			user.rechargeMoney = paid[i];
 			user.saveUserMessage(false);
 			Game.Click(Ui + "Top/VipButton");
