@@ -122,9 +122,8 @@ public class GeneralManager : MonoBehaviour
 		shopData = _shopData;
 		className = _className;
 		method = _method;
-		// Only single-goods entries set the text. Entries with several goods types keep the
-		// previous label, and confirm does nothing for them.
-		if(shopData.goodsType.Length == 1)
+		// A package is bought with money like diamonds, its first goods being diamonds.
+		if(shopData.goodsType.Length == 1 || shopData.isActivePackage)
 		{
 			if(shopData.goodsType[0] == 100003)
 			{
@@ -261,7 +260,7 @@ public class GeneralManager : MonoBehaviour
 		}
 		else if(isShop)
 		{
-			if(shopData.goodsType.Length == 1)
+			if(shopData.goodsType.Length == 1 || shopData.isActivePackage)
 			{
 				// Token 100002 goes through ToolsUtil.Buy with the className/method callback.
 				// Token 100003 is settled here: goodsNums[0] coins are added and goodsPrice

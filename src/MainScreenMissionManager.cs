@@ -11,6 +11,7 @@ public class MainScreenMissionManager : MonoBehaviour {
     public UIToggle missionDayToggle;
     public UIToggle achievementToggle;
     public UIToggle activeToggle;
+    private static int playMinutesCounted;
 
     /// <summary>
     /// Each time the panel opens, a red dot appears on the daily, achievement or activity tab that
@@ -37,9 +38,11 @@ public class MainScreenMissionManager : MonoBehaviour {
 
         //传入进入过该level的数量，返回任务完成度
         int[] levelAttributes = new int[1];//totalTimes
-        // Passes whole minutes since loading began; TimeSpan.Minutes is the 0 to 59 part, so 75
-        // elapsed minutes report 15.
-        int[] levelAttributeCounts = new int[1] { (System.DateTime.Now - ToolsUtil.beginLoadingTime).Minutes };//levelTotalStartTimes
+        // Passes only the whole minutes of play since the start that were not passed before, so
+        // each minute counts once (beginLoadingTime restarts with each race and free crate).
+        int playMinutes = (int)(Time.realtimeSinceStartup / 60);
+        int[] levelAttributeCounts = new int[1] { playMinutes - playMinutesCounted };//levelTotalStartTimes
+        playMinutesCounted = playMinutes;
         MissionHelper.UpdateMissionDataByMissionAttribute(levelAttributes, levelAttributeCounts);
     }
     void Start () {

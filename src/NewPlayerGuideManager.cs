@@ -86,6 +86,7 @@ public class NewPlayerGuideManager : MonoBehaviour {
         {
             // Undoes any pause and re-enables the road that the guide entry points turned off.
             Time.timeScale = 1;
+            NewPlayerGuideFunc.isNewPlayerGuide = false;
             if (RoadInfo.g_currentRoad != null)
             {
                 RoadInfo.g_currentRoad.RoadSetEnable(true);

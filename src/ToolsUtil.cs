@@ -650,7 +650,7 @@ public class ToolsUtil : MonoBehaviour
                     debugLog("@#$ columnName=" + columnName);
                     if (userAllMessageTable.Select("name like '" + columnName.Replace("'", "''") + "'").Length <= 0)
                     {
-                        string addNewColumnCommandText = "ALTER TABLE " + tablename + " ADD " + columnName + " " + reference_row["type"].ToString() + " DEFAULT " + reference_row["dflt_value"];
+                        string addNewColumnCommandText = "ALTER TABLE " + tablename + " ADD " + columnName + " " + reference_row["type"].ToString() + (reference_row["dflt_value"].ToString() == "" ? "" : " DEFAULT " + reference_row["dflt_value"]);
 
                         debugLog("@#$ addNewColumnCommandText=" + addNewColumnCommandText);
                         mysqlitehelper.ExecuteQuery(addNewColumnCommandText);

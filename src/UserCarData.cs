@@ -116,6 +116,7 @@ public class UserCarData
 		string[] value = new string[] { grade.ToString(), isLocked.ToString(), stoneNumber.ToString(), ToolsUtil.paresIntArrayToStringArray(componetIds) };
 		sqlHelper.UpdateEncryptValuesById(ToolsUtil.TABLE_NAME_CAR, key, value, id.ToString());
 		sqlHelper.CloseConnection();
+		ToolsUtil.serverSaveCarMessage();
 	}
 
 	/// <summary>

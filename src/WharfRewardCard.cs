@@ -217,11 +217,9 @@ public class WharfRewardCard : MonoBehaviour {
 
 		// Example: free time 300 s, elapsed 1 min 20 s: minute = (300-20)/60 - 1 = 3 (integer
 		// division), second = 280%60 = 40, shown as 3分40秒.
-		minute = (containerData.containerFreeTime - passTime.Seconds) / 60 - passTime.Minutes;
+		minute = (containerData.containerFreeTime - passTime.Seconds) / 60 - (int)passTime.TotalMinutes;
 		second = (containerData.containerFreeTime - passTime.Seconds) % 60;
-		// Only Minutes and Seconds of the elapsed span are counted, so whole hours are not
-		// included.
-		if (passTime.Minutes * 60 + passTime.Seconds >= containerData.containerFreeTime) {
+		if ((int)passTime.TotalMinutes * 60 + passTime.Seconds >= containerData.containerFreeTime) {
 			isFree = true;
 			timeLabel.text = "免费购买";
 		} else {

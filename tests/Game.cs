@@ -18,6 +18,7 @@ public static class Game
 		RacingUI.instance = new RacingUI();
 		foreach (string tip in new[] { "isFirstEatNItro", "isFirstDriftNitro", "isFirstAccBord" })
 			typeof(NewPlayerGuideFunc).GetField(tip, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+		typeof(MainScreenMissionManager).GetField("playMinutesCounted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
 		string data = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Headless.PersistentDataPath = data;

@@ -51,7 +51,7 @@ public class MissionShopTests
 
 		Game.Click(Ui + "Mission/ActiveToggle");
 		Assert.DoesNotContain(Ui + "Mission/ActiveToggle/RedDot []", Program.Show());
-		Assert.Equal(new[] { "强化赛车2次", "游戏时间达到10分钟", "出售3件零件或部件" }, Missions());
+		Assert.Equal(new[] { "强化赛车2次", "游戏时间达到10分钟", "购买2辆赛车" }, Missions());
 		Game.Click(Ui + "Mission/AchieveToggle");
 		Assert.Equal(new[] { "累计漂移1公里", "累计撞毁10辆对手赛车" }, Missions());
 	}
