@@ -43,6 +43,8 @@ public class DataTests
 		SQLiteUserHelper db = new SQLiteUserHelper("userdatabase.db");
 		db.UpdateEncryptValuesById("用户", new[] { "goldNumber", "carTeamName" }, new[] { "777", "闪电" }, "1").Close();
 		db.UpdateEncryptValuesById("版本", new[] { "versioncode" }, new[] { "0" }, "0").Close();
+		// The older version had no integral column; the merge adds it.
+		db.ExecuteQuery("ALTER TABLE 用户 DROP COLUMN integral").Close();
 		db.CloseConnection();
 		Assert.True(DataBaseControllerHelper.isNeedToUpdate(ToolsUtil.getVserionName(), ToolsUtil.getVserionCode() + "", new SQLiteUserHelper("userdatabase.db"), true));
 
