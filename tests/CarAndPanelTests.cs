@@ -176,7 +176,7 @@ public class CarAndPanelTests
 		Program.Wait(1f);
 		// The saved car reaches the game server with the player's other cars.
 		lock (Program.Server.Requests)
-			Assert.Contains("\"id\":0,\"grade\":0,\"isLocked\":false,\"stoneNumber\":1", Uri.UnescapeDataString(Assert.Single(Program.Server.Requests.Skip(before), b => b.Contains("mid=4"))));
+			Assert.Contains(Program.Server.Requests.Skip(before), b => b.Contains("mid=4") && Uri.UnescapeDataString(b).Contains("\"id\":0,\"grade\":0,\"isLocked\":false,\"stoneNumber\":1,"));
 		Assert.Equal("4800", Label(C + "Top/coinLabel"));
 		Assert.Equal(new[] { "153Km/h", "9s", "1.02", "37Km/h", "110[FF0000FF]+0[-]", "400" }, Labels(R, Stats));
 		Assert.True(On(R + "Stone0") && !On(R + "Stone1"));

@@ -1,29 +1,14 @@
 using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the wharf crates, play time in missions, the gift pack, the car upload and the back key
-// after the new player's guide, played through the host's MainScreen scene.
+// Issue 9: the wharf crates, play time in missions and the back key after the new player's guide,
+// played through the host's MainScreen scene.
 public class MainScreenLeftoverTests
 {
 	const string Ui = "UI Root/Container/", Wharf = Ui + "Wharf/";
 
 	static UserHelper User() { UserHelper u = new UserHelper(); u.initUserMessage(); return u; }
-
-	static string Stderr(Action act)
-	{
-		TextWriter old = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			act();
-		} finally {
-			Console.SetError(old);
-		}
-		return log.ToString();
-	}
 
 	[Fact]
 	public void AWharfCrateIsPreviewedBoughtOpenedAndFlippedAndBuyingAgainNeedsTheCoins()
@@ -77,25 +62,6 @@ public class MainScreenLeftoverTests
 		Game.Click(Ui + "Top/MissionButton");
 		Game.Click(Ui + "Mission/ActiveToggle");
 		Assert.Contains(Ui + "Mission/Grid/MissionPrefab(Clone)/missionLengthLabel = \"2/10\"", Program.Show());
-	}
-
-	[Fact]
-	public void TheGiftPackIsBoughtWithMoneyAndAPaidAnswerCreditsAllItsGoods()
-	{
-		Game.MainScreen();
-		Game.Click(Ui + "Top/DiamondButton");
-		Game.Click(Ui + "Shop/Grid/shopSlot6");
-		Assert.Contains("UI Root/GeneralButton(Clone)/descriptLabel = \"是否花费10元购买新手礼包？\"", Program.Show());
-		string log = Stderr(() => { Game.Click("UI Root/GeneralButton(Clone)/EnsureButton"); Headless.Frame(); });
-		Assert.Contains("[device] pushToast 支付失败", log);
-		Assert.Equal(new[] { 5000, 50, 0 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
-
-		Headless.BillingAnswersPaid = true;
-		Game.Click(Ui + "Shop/Grid/shopSlot6");
-		log = Stderr(() => { Game.Click("UI Root/GeneralButton(Clone)/EnsureButton"); Headless.Frame(); });
-		Assert.Contains("[device] pushToast 支付成功", log);
-		Assert.Equal(new[] { 15000, 100, 1000 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
-		Assert.Contains(Ui + "Top/coinLabel = \"15000\"", Program.Show());
 	}
 
 	[Fact]

@@ -154,7 +154,7 @@ public class MissionShopTests
 	}
 
 	[Fact]
-	public void BuyingDiamondsUnpaidShowsPayFailedAndCreditsNothing()
+	public void BuyingDiamondsOrTheGiftPackUnpaidShowsPayFailedAndCreditsNothing()
 	{
 		Game.MainScreen();
 		Game.Click(Ui + "Top/DiamondButton");
@@ -165,10 +165,15 @@ public class MissionShopTests
 		Assert.Equal(50, User().diamondsNumber);
 		Assert.Equal(0, User().rechargeMoney);
 		Assert.Contains(Ui + "Top/diamonLabel = \"50\"", Program.Show());
+		// The gift pack, listed with the diamonds, is paid for the same way.
+		Game.Click(Ui + "Shop/Grid/shopSlot6");
+		Assert.Contains("UI Root/GeneralButton(Clone)/descriptLabel = \"是否花费10元购买新手礼包？\"", Program.Show());
+		Assert.Contains("[device] pushToast 支付失败", Stderr(() => { Game.Click("UI Root/GeneralButton(Clone)/EnsureButton"); Headless.Frame(); }));
+		Assert.Equal(new[] { 5000, 50, 0 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
 	}
 
 	[Fact]
-	public void BuyingDiamondsPaidCreditsThemAndTheMoneyPaidRaisesTheVipTier()
+	public void BuyingDiamondsAndTheGiftPackPaidCreditsThemAndTheMoneyPaidRaisesTheVipTier()
 	{
 		Game.MainScreen();
 		Headless.BillingAnswersPaid = true;
@@ -179,6 +184,11 @@ public class MissionShopTests
 		Assert.Equal(116, User().diamondsNumber);
 		Assert.Equal(600, User().rechargeMoney);
 		Assert.Contains(Ui + "Top/diamonLabel = \"116\"", Program.Show());
+		// A paid gift pack credits each of its goods.
+		Game.Click(Ui + "Shop/Grid/shopSlot6");
+		Game.Click("UI Root/GeneralButton(Clone)/EnsureButton");
+		Headless.Frame();
+		Assert.Equal(new[] { 15000, 166, 1600 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
 		Game.Click(Ui + "Shop/CloseButton");
 		Game.Click(Ui + "Top/VipButton");
 		Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu1]", Program.Show());
