@@ -22,6 +22,17 @@ public class CarAndPanelTests
 	static MainScreenTopDataManager Top { get { return MainScreenTopDataManager.instance; } }
 	static void Reload() { Application.LoadLevel("MainScreen"); Headless.Frame(); Headless.Frame(); }
 
+	/// <summary>Lets the game run until a request holding part reaches the game server (5 s at most).</summary>
+	static void AwaitRequest(int before, string part)
+	{
+		for (int i = 0; i < 50; i++) {
+			lock (Program.Server.Requests)
+				if (Program.Server.Requests.Skip(before).Any(b => b.Contains(part)))
+					return;
+			Program.Wait(0.1f);
+		}
+	}
+
 	static string Notice()
 	{
 		string text = Label("GeneralNoticeFrame(Clone)/noticeLabel");
@@ -173,7 +184,7 @@ public class CarAndPanelTests
 		Assert.Equal(new[] { "150Km/h", "9s", "1.00", "36Km/h", "100[FF0000FF]+0[-]", "200" }, Labels(R, Stats));
 		int before = Program.Server.Requests.Count;
 		Game.Click(Strong);
-		Program.Wait(1f);
+		AwaitRequest(before, "mid=4");
 		// The saved car reaches the game server with the player's other cars.
 		lock (Program.Server.Requests)
 			Assert.Contains(Program.Server.Requests.Skip(before), b => b.Contains("mid=4") && Uri.UnescapeDataString(b).Contains("\"id\":0,\"grade\":0,\"isLocked\":false,\"stoneNumber\":1,"));
@@ -306,7 +317,7 @@ public class CarAndPanelTests
 		Game.Click(C + "ActiveCode/exchangeCodeInput");
 		Program.Command("type KART2024");
 		Game.Click(C + "ActiveCode/ExchangeButton");
-		Program.Wait(1f);
+		AwaitRequest(before, "code=");
 		lock (Program.Server.Requests)
 			Assert.Contains("code=KART2024", Assert.Single(Program.Server.Requests.Skip(before), b => b.Contains("code=")));
 		// The waiting overlay stays until the back key closes it; that key press does not ask to quit.
