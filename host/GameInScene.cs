@@ -35,7 +35,41 @@ public static partial class Scenes
 			Component camera = RaceCamera();
 			RaceUI(camera);
 			Set(Script(new GameObject("Road"), "RoadInfo"), "m_roadCfg", track);
+			if (track == RoadInfo.LevelCfg.Type_HUAGONGCHANG)
+				LianYouChangObjects();
 		};
+	}
+
+	/// <summary>
+	/// The first map's objects on its track (WPCfgX1): rails beside the start straight, and on the
+	/// outer branch of the back straight (x = -144) two obstacles of each kind, with their rigid
+	/// bodies, and a quarter pipe.
+	/// </summary>
+	static void LianYouChangObjects()
+	{
+		Box("RailLeft", "WMZ_Rail", new Vector3(-12f, 0.5f, 310f), new Vector3(1f, 1f, 580f));
+		Box("RailRight", "WMZ_Rail", new Vector3(12f, 0.5f, 310f), new Vector3(1f, 1f, 580f));
+		for (int i = 0; i < 2; i++) {
+			Box("Barrel", "WMZ_DynamicObstacle", new Vector3(-145.25f + 2.5f * i, 1f, 370f), new Vector3(2.5f, 2f, 2f)).AddComponent<Rigidbody>().drag = 2f;
+			Rigidbody crate = Box("Crate", "WMZ_DynamicObstacle2", new Vector3(-145.25f + 2.5f * i, 1f, 340f), new Vector3(2.5f, 2f, 2f)).AddComponent<Rigidbody>();
+			crate.mass = 2f;
+			crate.drag = 2f;
+		}
+		GameObject pipe = Box("QuaterPipe", "WMZ_QuaterPipe", new Vector3(-144f, 1f, 300f), new Vector3(8f, 2f, 4f));
+		pipe.GetComponent<BoxCollider>().isTrigger = true;
+		Component trigger = Script(pipe, "QuaterPipeTrigger");
+		Set(trigger, "m_fMinVelocityZ", 30f);
+		Set(trigger, "m_fMinVelocityY", 6f);
+	}
+
+	/// <summary>A tagged object with a box collider of that size at that place.</summary>
+	static GameObject Box(string name, string tag, Vector3 position, Vector3 size)
+	{
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().size = size;
+		return go;
 	}
 
 	/// <summary>

@@ -769,8 +769,8 @@ public class RoadInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Pairs each even segment with the next odd one. k advances twice per step, so pairs (1,2) and
-    /// (3,4) are never checked. The last segment and segment 0 are always joined to close the loop.
+    /// Joins each segment to the next one. The last segment and segment 0 are always joined to close
+    /// the loop.
     /// </summary>
     protected void buildForkEnt()
     {
@@ -789,8 +789,6 @@ public class RoadInfo : MonoBehaviour
             BranchInfo branchCurrent = roadData[k];
 
             buildForkEntCondition(ref branchPrev, ref branchCurrent, ref q, ref vScale, k, lstFork, go);
-            
-            k++;
         }
 
         buildForkEntCondition(ref roadData[roadData.Length - 1], ref roadData[0],
