@@ -150,10 +150,8 @@ public class GmEvtHandler
 		}
 		if (level.LevelType == LevelType.Month)
 		{
-			if (level.GameMode == 1)
+			if (level.GameMode == 1 || level.GameMode == 3)
 				return eRule_Time;
-			if (level.GameMode == 3)
-				return eRule_KO;
 		}
 		return eRule_Rank;
 	}

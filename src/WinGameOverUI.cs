@@ -623,6 +623,10 @@ public class WinGameOverUI : MonoBehaviour {
     //再来一次按钮回调
     public void AgainOneTime()
     {
+		if (LevelEnsure.levelData.canUseNum <= 0) {
+			ToolsUtil.pushToast(MyLocalization.getMessageByKey("NOENOUGHCANUSENUM",Language.chinese));
+			return;
+		}
 		this.gameObject.SetActive(false);
         loadingObj = (GameObject)Instantiate(Resources.Load("Loading/LoadingUIRoot"));
         // Track ids outside 1 to 6 never set a scene name on the loader.

@@ -15,6 +15,7 @@ public static class Game
 	{
 		Headless.Reset();
 		RacingUI.instance = new RacingUI();
+		GuideTips.Reset();
 		string data = Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Headless.PersistentDataPath = data;
@@ -66,5 +67,14 @@ public static class Game
 		DateTime end = DateTime.Now.AddSeconds(20);
 		while (Application.loadedLevelName != "MainScreen" && DateTime.Now < end)
 			Program.Wait(0.5f);
+	}
+}
+
+/// <summary>The in-race tips shown once a run: a new process starts with each of them to show.</summary>
+class GuideTips : NewPlayerGuideFunc
+{
+	public static void Reset()
+	{
+		isFirstEatNItro = isFirstDriftNitro = isFirstAccBord = true;
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -6,12 +7,61 @@ public class RaceTests
 	const string Ui = "UI Root/Container/";
 	const string Hud = "GameInUI Root/Container/GameInMainUI/";
 
-	static void Steer(float wait, float hold)
+	const string Guide = "GameInUI Root/Container/NewPlayerGuide(Clone)/";
+
+	/// <summary>
+	/// Drives for that long, or until the result page or until done, as a player watching the road:
+	/// holds the steer button toward the road six waypoints ahead (past a fork, on that branch) and
+	/// lets go when the kart points at it. Until the race scene is up it only waits.
+	/// </summary>
+	static void Drive(float seconds, int branch = 0, Func<bool> done = null)
 	{
-		Headless.Run(wait);
-		Program.Command("press " + Hud + "LeftButton");
-		Headless.Run(hold);
-		Program.Command("release " + Hud + "LeftButton");
+		string held = null;
+		for (float t = 0; t < seconds && Program.Find(Hud + "GameOver") == null && (done == null || !done()); t += 0.1f) {
+			string side = null;
+			if (RoadInfo.g_currentRoad != null) {
+				IKartObj kart = RoadInfo.g_currentRoad.GetPlayer();
+				float x = kart.transform.InverseTransformPoint(Ahead(kart, 6, branch)).x;
+				side = x < -1f ? "LeftButton" : x > 1f ? "RightButton" : null;
+			}
+			if (held != side && held != null)
+				Program.Command("release " + Hud + held);
+			if (held != side && side != null)
+				Program.Command("press " + Hud + side);
+			held = side;
+			Headless.Run(0.1f);
+		}
+		if (held != null && Program.Find(Hud + held) != null)
+			Program.Command("release " + Hud + held);
+	}
+
+	/// <summary>The road n waypoints ahead of the kart; past the end of its branch, on that branch of the next segment.</summary>
+	static Vector3 Ahead(IKartObj kart, int n, int branch)
+	{
+		RoadInfo.BranchInfo[] road = RoadInfo.g_currentRoad.roadData;
+		int i = kart.nCurrentWPIndexInBranch + n, seg = 0;
+		if (i < kart.pCurrentBranch.Length)
+			return kart.pCurrentBranch[i].position;
+		while (road[seg].branch0 != kart.pCurrentBranch && road[seg].branch1 != kart.pCurrentBranch)
+			seg++;
+		RoadInfo.BranchInfo next = road[(seg + 1) % road.Length];
+		return (branch > 0 && next.branch1 != null ? next.branch1 : next.branch0)[i - kart.pCurrentBranch.Length].position;
+	}
+
+	/// <summary>A player past the new-player guide and its race tips, at a daily invite's start (1: 101 .. 3: 103).</summary>
+	static void StartDailyInvite(int slot)
+	{
+		Game.MainScreen();
+		PlayerPrefs.SetInt("Guide", 2);
+		Game.Click(Ui + "SelectCar/StartButton");
+		Game.Click(Ui + "GameLevelSelect/ModeSelect/CoinChallengeButton");
+		Game.Click(Ui + "GameLevelSelect/CoinChallenge/DayInviteList/Grid/YaoQingSaiSlot(Clone)#" + slot);
+		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
+	}
+
+	static LevelData DailyInvite(int id)
+	{
+		return LevelDataHelper.getLevelDataList(1).Find(l => l.id == id);
 	}
 
 	[Fact]
@@ -22,14 +72,18 @@ public class RaceTests
 		Game.Click(Ui + "GameLevelSelect/ModeSelect/CareerButton");
 		Game.Click(Ui + "GameLevelSelect/Career/CareerList/Panel/Grid/Chapter1/Level1");
 		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
-		Headless.Run(16f);
+		Drive(16f);
 		Assert.Equal(ToolsUtil.MAPLIANYOUCHANG, Application.loadedLevelName);
-		Game.Click("GameInUI Root/Container/NewPlayerGuide(Clone)/GuideButton");
-		Game.Click("GameInUI Root/Container/NewPlayerGuide(Clone)/GuideButton");
-		Steer(8.99f, 4.79f);
-		Steer(13.59f, 2.69f);
-		Steer(0.93f, 1.33f);
-		Headless.Run(12f);
+		// The first nitro lies before the first accelerator board: its tip comes first, then the board's.
+		Assert.Contains(Guide + "guideLabel = \"吃到氮气瓶了！氮气会存进右下角的氮气槽。\"", Program.Show());
+		Game.Click(Guide + "GuideButton");
+		Game.Click(Guide + "GuideButton");
+		Drive(3f);
+		Assert.Contains(Guide + "guideLabel = \"压过加速带了！加速带会让赛车获得一段超级加速。\"", Program.Show());
+		Game.Click(Guide + "GuideButton");
+		Game.Click(Guide + "GuideButton");
+		Drive(60f);
+		Headless.Run(8f);
 		Assert.Contains(Hud + "GameOver/WinTop/addExp = \"40\"", Program.Show());
 		Assert.Contains(Hud + "RankPanel/rankPlayerSprite [car_youxinei_zi_1]", Program.Show());
 
@@ -43,5 +97,32 @@ public class RaceTests
 		Assert.True(user.goldNumber >= 5403);
 		Assert.Equal(40, user.currentExp);
 		Assert.Equal(2, PlayerPrefs.GetInt("Guide"));
+	}
+
+	[Fact]
+	public void TheFirstMapsOuterBranchIsTakenThroughItsObstaclesAndQuarterPipe()
+	{
+		Game.MainScreen();
+		PlayerPrefs.SetInt("Guide", 2);
+		Game.Click(Ui + "SelectCar/StartButton");
+		Game.Click(Ui + "GameLevelSelect/ModeSelect/CareerButton");
+		Game.Click(Ui + "GameLevelSelect/Career/CareerList/Panel/Grid/Chapter1/Level1");
+		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
+		Headless.Run(4f);
+		Rigidbody[] obstacles = UnityEngine.Object.FindObjectsOfType<Rigidbody>();
+		Vector3[] placed = Array.ConvertAll(obstacles, o => o.transform.position);
+		RoadInfo road = RoadInfo.g_currentRoad;
+		Drive(60f, 1, () => road.GetPlayer().pCurrentBranch == road.roadData[1].branch1);
+		Assert.Same(road.roadData[1].branch1, road.GetPlayer().pCurrentBranch);
+
+		Drive(60f, 1);
+		Assert.Contains(Hud + "GameOver/WinTop/winSprite []", Program.Show());
+		Assert.True(road.GetPlayerAchievement().m_fFlyTimeTotal > 0.5f);
+		string hit = "";
+		for (int i = 0; i < obstacles.Length; i++)
+			if (obstacles[i].transform.position != placed[i])
+				hit += obstacles[i].tag + " ";
+		Assert.Contains("WMZ_DynamicObstacle ", hit);
+		Assert.Contains("WMZ_DynamicObstacle2 ", hit);
 	}
 }
