@@ -6,12 +6,11 @@ public class RaceTests
 {
 	const string Ui = "UI Root/Container/";
 	const string Hud = "GameInUI Root/Container/GameInMainUI/";
-
 	const string Guide = "GameInUI Root/Container/NewPlayerGuide(Clone)/";
 
 	/// <summary>
 	/// Drives for that long, or until the result page or until done, as a player watching the road:
-	/// holds the steer button toward the road six waypoints ahead (past a fork, on that branch) and
+	/// holds the steer button toward the road four waypoints ahead (past a fork, on that branch) and
 	/// lets go when the kart points at it. Until the race scene is up it only waits.
 	/// </summary>
 	static void Drive(float seconds, int branch = 0, Func<bool> done = null)
@@ -21,7 +20,7 @@ public class RaceTests
 			string side = null;
 			if (RoadInfo.g_currentRoad != null) {
 				IKartObj kart = RoadInfo.g_currentRoad.GetPlayer();
-				float x = kart.transform.InverseTransformPoint(Ahead(kart, 6, branch)).x;
+				float x = kart.transform.InverseTransformPoint(Ahead(kart, 4, branch)).x;
 				side = x < -1f ? "LeftButton" : x > 1f ? "RightButton" : null;
 			}
 			if (held != side && held != null)
@@ -48,16 +47,17 @@ public class RaceTests
 		return (branch > 0 && next.branch1 != null ? next.branch1 : next.branch0)[i - kart.pCurrentBranch.Length].position;
 	}
 
-	/// <summary>A player past the new-player guide and its race tips, at a daily invite's start (1: 101 .. 3: 103).</summary>
-	static void StartDailyInvite(int slot)
+	/// <summary>From the main screen into a race: the mode button, then the level's button.</summary>
+	static void StartRace(string mode, string level)
 	{
-		Game.MainScreen();
-		PlayerPrefs.SetInt("Guide", 2);
 		Game.Click(Ui + "SelectCar/StartButton");
-		Game.Click(Ui + "GameLevelSelect/ModeSelect/CoinChallengeButton");
-		Game.Click(Ui + "GameLevelSelect/CoinChallenge/DayInviteList/Grid/YaoQingSaiSlot(Clone)#" + slot);
+		Game.Click(Ui + "GameLevelSelect/ModeSelect/" + mode);
+		Game.Click(Ui + "GameLevelSelect/" + level);
 		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
 	}
+
+	const string FirstCareerRace = "Career/CareerList/Panel/Grid/Chapter1/Level1";
+	const string PoliceChase = "CoinChallenge/DayInviteList/Grid/YaoQingSaiSlot(Clone)#3";
 
 	static LevelData DailyInvite(int id)
 	{
@@ -68,10 +68,7 @@ public class RaceTests
 	public void TheFirstCareerRaceIsWonAndItsRewardsAreSaved()
 	{
 		Game.MainScreen(false);
-		Game.Click(Ui + "SelectCar/StartButton");
-		Game.Click(Ui + "GameLevelSelect/ModeSelect/CareerButton");
-		Game.Click(Ui + "GameLevelSelect/Career/CareerList/Panel/Grid/Chapter1/Level1");
-		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
+		StartRace("CareerButton", FirstCareerRace);
 		Drive(16f);
 		Assert.Equal(ToolsUtil.MAPLIANYOUCHANG, Application.loadedLevelName);
 		// The first nitro lies before the first accelerator board: its tip comes first, then the board's.
@@ -104,10 +101,7 @@ public class RaceTests
 	{
 		Game.MainScreen();
 		PlayerPrefs.SetInt("Guide", 2);
-		Game.Click(Ui + "SelectCar/StartButton");
-		Game.Click(Ui + "GameLevelSelect/ModeSelect/CareerButton");
-		Game.Click(Ui + "GameLevelSelect/Career/CareerList/Panel/Grid/Chapter1/Level1");
-		Game.Click(Ui + "GameLevelSelect/LevelEnsure/SureButton");
+		StartRace("CareerButton", FirstCareerRace);
 		Headless.Run(4f);
 		Rigidbody[] obstacles = UnityEngine.Object.FindObjectsOfType<Rigidbody>();
 		Vector3[] placed = Array.ConvertAll(obstacles, o => o.transform.position);
@@ -124,5 +118,36 @@ public class RaceTests
 				hit += obstacles[i].tag + " ";
 		Assert.Contains("WMZ_DynamicObstacle ", hit);
 		Assert.Contains("WMZ_DynamicObstacle2 ", hit);
+	}
+
+	[Fact]
+	public void APoliceChaseFinishedInTimeIsWon()
+	{
+		Game.MainScreen();
+		PlayerPrefs.SetInt("Guide", 2);
+		StartRace("CoinChallengeButton", PoliceChase);
+		Drive(90f);
+		Assert.Equal(ToolsUtil.MAPHUANGYUAN, Application.loadedLevelName);
+		Assert.Contains(Hud + "GameOver/WinTop/winSprite []", Program.Show());
+		Assert.Equal(1, DailyInvite(103).PassLevelNum);
+		Assert.Equal(2, DailyInvite(103).canUseNum);
+	}
+
+	[Fact]
+	public void AgainIsRefusedWithNoTriesLeft()
+	{
+		Game.MainScreen();
+		LevelData police = DailyInvite(103);
+		police.canUseNum = 1;
+		police.updateDataMessage();
+		PlayerPrefs.SetInt("Guide", 2);
+		StartRace("CoinChallengeButton", PoliceChase);
+		Headless.Run(200f);
+		Game.Click(Hud + "GameOver/WinTop/ContinueButton");
+		Game.Click(Hud + "GameOver/FailTop/AgainButton");
+		Headless.Run(3f);
+		Assert.Equal(ToolsUtil.MAPHUANGYUAN, Application.loadedLevelName);
+		Assert.NotNull(Program.Find(Hud + "GameOver/FailTop/AgainButton"));
+		Assert.Equal(0, DailyInvite(103).canUseNum);
 	}
 }
