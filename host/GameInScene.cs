@@ -2,7 +2,8 @@
 // scripts instantiate: what the GameIn_Map*.unity files and their Resources prefabs would hold. Every
 // map has the same scene but for its track (RoadInfo.m_roadCfg): the race camera, the HUD under
 // "GameInUI Root/Container/GameInMainUI" (made before the road, whose Awake reports to it), the pause
-// and result panels, and the road. The karts are made at run time by GmEvtHandler from the car models
+// and result panels, and the road; the first map also holds rails, obstacles and a quarter pipe
+// beside its road. The karts are made at run time by GmEvtHandler from the car models
 // under GameInAllCars (kept from the main screen) and the police car prefab: CarModel gives a model
 // the children the race code finds on it.
 using UnityEngine;
