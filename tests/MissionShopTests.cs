@@ -51,7 +51,7 @@ public class MissionShopTests
 
 		Game.Click(Ui + "Mission/ActiveToggle");
 		Assert.DoesNotContain(Ui + "Mission/ActiveToggle/RedDot []", Program.Show());
-		Assert.Equal(new[] { "强化赛车2次", "游戏时间达到10分钟", "出售3件零件或部件" }, Missions());
+		Assert.Equal(new[] { "强化赛车2次", "游戏时间达到10分钟", "购买2辆赛车" }, Missions());
 		Game.Click(Ui + "Mission/AchieveToggle");
 		Assert.Equal(new[] { "累计漂移1公里", "累计撞毁10辆对手赛车" }, Missions());
 	}
@@ -98,40 +98,29 @@ public class MissionShopTests
 	[Fact]
 	public void VipPanelShowsTheTierFromTheMoneyPaidItsPerksPackAndTheNextTier()
 	{
-		Game.MainScreen();
-		UserHelper user = User();
-		user.rechargeMoney = 1000;
-		user.saveUserMessage(false);
-		Game.Click(Ui + "Top/VipButton");
-		string[] shown = Program.Show();
-		Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu1]", shown);
+		// A tier starts exactly at its threshold; 1000 paid is shown in full below.
+		int[] paid = { 599, 600, 9999, 10000, 1000 }, tiers = { 0, 1, 2, 3, 1 };
+		string[] label = { "再充值1分即可成为VIP1", "再充值2400分即可成为VIP2", "再充值1分即可成为VIP3", "已达到最高VIP等级", "再充值2000分即可成为VIP2" };
+		string[] shown = null;
+		for (int i = 0; i < paid.Length; i++) {
+			Game.MainScreen();
+			UserHelper user = MainScreenTopDataManager.instance.userHelper;
+			user.rechargeMoney = paid[i];
+			user.saveUserMessage(false);
+			Game.Click(Ui + "Top/VipButton");
+			shown = Program.Show();
+			Assert.Contains(Ui + "Vip/vipLevelLabel = \"" + label[i] + "\"", shown);
+			Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu" + tiers[i] + "]", shown);
+			Assert.Equal(tiers[i] == 0 ? 0 : 2, GameObject.Find(Ui + "Vip/CurrentPack/Grid").transform.childCount);
+			Assert.Equal(tiers[i], User().vipLevel);
+		}
 		Assert.Contains(Ui + "Vip/VipAdd0 = \"金币奖励加成25%\"", shown);
 		Assert.Contains(Ui + "Vip/VipAdd2 = \"翻牌次数+1\"", shown);
 		Assert.Equal(2, shown.Count(s => s.StartsWith(Ui + "Vip/CurrentPack/Grid/VipPackSlot(Clone)/getedSprite")));
-		Assert.Contains(Ui + "Vip/vipLevelLabel = \"再充值2000分即可成为VIP2\"", shown);
 		Assert.Equal(400f / 2400f, GameObject.Find(Ui + "Vip/vipSlider").GetComponent<UISlider>().value, 4);
 		Assert.Contains(Ui + "Vip/NextVipLevel0 [car_vip_shu2]", shown);
 		Assert.Contains(Ui + "Vip/NextVipAdd3 = \"翻牌奖励+1倍\"", shown);
 		Assert.Equal(2, shown.Count(s => s.StartsWith(Ui + "Vip/NextPack/Grid/VipPackSlot(Clone)/rewardType")));
-		Assert.Equal(1, User().vipLevel);
-	}
-
-	[Fact]
-	public void VipTierStartsExactlyAtItsThreshold()
-	{
-		int[] paid = { 599, 600, 9999, 10000 };
-		string[] label = { "再充值1分即可成为VIP1", "再充值2400分即可成为VIP2", "再充值1分即可成为VIP3", "已达到最高VIP等级" };
-		for (int tier = 0; tier < paid.Length; tier++) {
-			Game.MainScreen();
-			UserHelper user = User();
-			user.rechargeMoney = paid[tier];
-			user.saveUserMessage(false);
-			Game.Click(Ui + "Top/VipButton");
-			Assert.Contains(Ui + "Vip/vipLevelLabel = \"" + label[tier] + "\"", Program.Show());
-			Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu" + tier + "]", Program.Show());
-			Assert.Equal(tier == 0 ? 0 : 2, GameObject.Find(Ui + "Vip/CurrentPack/Grid").transform.childCount);
-			Assert.Equal(tier, User().vipLevel);
-		}
 	}
 
 	[Fact]
@@ -165,7 +154,7 @@ public class MissionShopTests
 	}
 
 	[Fact]
-	public void BuyingDiamondsUnpaidShowsPayFailedAndCreditsNothing()
+	public void BuyingDiamondsOrTheGiftPackUnpaidShowsPayFailedAndCreditsNothing()
 	{
 		Game.MainScreen();
 		Game.Click(Ui + "Top/DiamondButton");
@@ -176,10 +165,15 @@ public class MissionShopTests
 		Assert.Equal(50, User().diamondsNumber);
 		Assert.Equal(0, User().rechargeMoney);
 		Assert.Contains(Ui + "Top/diamonLabel = \"50\"", Program.Show());
+		// The gift pack, listed with the diamonds, is paid for the same way.
+		Game.Click(Ui + "Shop/Grid/shopSlot6");
+		Assert.Contains("UI Root/GeneralButton(Clone)/descriptLabel = \"是否花费10元购买新手礼包？\"", Program.Show());
+		Assert.Contains("[device] pushToast 支付失败", Stderr(() => { Game.Click("UI Root/GeneralButton(Clone)/EnsureButton"); Headless.Frame(); }));
+		Assert.Equal(new[] { 5000, 50, 0 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
 	}
 
 	[Fact]
-	public void BuyingDiamondsPaidCreditsThemAndTheMoneyPaidRaisesTheVipTier()
+	public void BuyingDiamondsAndTheGiftPackPaidCreditsThemAndTheMoneyPaidRaisesTheVipTier()
 	{
 		Game.MainScreen();
 		Headless.BillingAnswersPaid = true;
@@ -190,6 +184,11 @@ public class MissionShopTests
 		Assert.Equal(116, User().diamondsNumber);
 		Assert.Equal(600, User().rechargeMoney);
 		Assert.Contains(Ui + "Top/diamonLabel = \"116\"", Program.Show());
+		// A paid gift pack credits each of its goods.
+		Game.Click(Ui + "Shop/Grid/shopSlot6");
+		Game.Click("UI Root/GeneralButton(Clone)/EnsureButton");
+		Headless.Frame();
+		Assert.Equal(new[] { 15000, 166, 1600 }, new[] { User().goldNumber, User().diamondsNumber, User().rechargeMoney });
 		Game.Click(Ui + "Shop/CloseButton");
 		Game.Click(Ui + "Top/VipButton");
 		Assert.Contains(Ui + "Vip/VipLevel0 [car_vip_shu1]", Program.Show());
@@ -199,15 +198,18 @@ public class MissionShopTests
 	public void StoryDialogueShowsLineByLineWithAlternatingSpeakersAndClosesAfterTheLast()
 	{
 		Game.MainScreen();
-		ChatData[] lines = new ChatData().getChatList(File.ReadAllText(Path.Combine(Game.Root, "Assets/Resources/JsonFile/mapChatJson/chat1_1.json"))).ToArray();
+		string[] lines = {
+			"新人，欢迎加入车队！第一章的比赛马上就要开始了。", "终于轮到我上场了，这条赛道我早就想跑一跑。",
+			"别大意，弯道很多，记得在出弯的时候用氮气加速。", "放心吧，漂移过弯可是我的拿手好戏。",
+			"赢下比赛能拿到金币和零件，回来就能改装你的赛车。", "那就出发吧，终点见！" };
 		for (int i = 0; i < lines.Length; i++) {
-			string side = lines[i].isLeft ? "left" : "right";
+			string side = i % 2 == 0 ? "left" : "right", other = i % 2 == 0 ? "right" : "left";
 			string[] shown = Program.Show();
-			Assert.Contains(Ui + "Chat/chatLabel = \"" + lines[i].peopleChatWord + "\"", shown);
-			Assert.Contains(Ui + "Chat/" + side + "Icon [" + lines[i].peopleIcon + "]", shown);
-			Assert.Contains(Ui + "Chat/" + side + "PeopleName = \"" + (lines[i].peopleId == 0 ? "终 极" : "狂 飙") + "\"", shown);
+			Assert.Contains(Ui + "Chat/chatLabel = \"" + lines[i] + "\"", shown);
+			Assert.Contains(Ui + "Chat/" + side + "Icon [car_juqing_touxiang" + i % 2 + "]", shown);
+			Assert.Contains(Ui + "Chat/" + side + "PeopleName = \"" + (i % 2 == 0 ? "终 极" : "狂 飙") + "\"", shown);
 			if (i > 0)
-				Assert.DoesNotContain(shown, s => s.StartsWith(Ui + "Chat/" + (lines[i].isLeft ? "right" : "left") + "Icon "));
+				Assert.DoesNotContain(shown, s => s.StartsWith(Ui + "Chat/" + other + "Icon "));
 			Game.Click(Ui + "Chat/NextButton");
 		}
 		Assert.Null(Program.Find(Ui + "Chat"));

@@ -150,4 +150,27 @@ public class RaceTests
 		Assert.NotNull(Program.Find(Hud + "GameOver/FailTop/AgainButton"));
 		Assert.Equal(0, DailyInvite(103).canUseNum);
 	}
+
+	[Fact]
+	public void PauseStopsTheRaceItsSettingsSwitchTheControlAndContinueOrBackLeaveIt()
+	{
+		Game.MainScreen();
+		StartRace("CareerButton", FirstCareerRace);
+		Headless.Run(16f);
+		Game.Click(Hud + "PauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Game.Click(Hud + "Pause/ControlToggle");
+		Game.Click(Hud + "Pause/MusicToggle");
+		Assert.Equal(new[] { 2, 1 }, new[] { PlayerPrefs.GetInt("CarControl"), PlayerPrefs.GetInt("Music") });
+		Assert.Null(Program.Find(Hud + "LeftButton"));
+		Assert.NotNull(Program.Find(Hud + "DriftButton"));
+		Game.Click(Hud + "Pause/ContinueButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Program.Find(Hud + "Pause"));
+
+		Game.Click(Hud + "PauseButton");
+		Game.Click(Hud + "Pause/BackButton");
+		Headless.Run(3f);
+		Assert.Equal("MainScreen", Application.loadedLevelName);
+	}
 }
