@@ -245,7 +245,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// Career: the chapter pages (two chapters of six levels, as the data has) in a sprung panel, the
+	/// Career: the chapter pages (ten chapters of six levels, as the data has) in a sprung panel, the
 	/// page arrows and the markers of the level last played. Child 0 of Career is the list.
 	/// </summary>
 	static GameObject CareerUI(GameObject ui)
@@ -261,7 +261,7 @@ public static partial class Scenes
 		UIGrid grid = Widget<UIGrid>(panel, "Grid");
 		grid.cellWidth = 1280f;
 		Wire(manager, "careerGrid", grid);
-		for (int chapter = 1; chapter <= 2; chapter++) {
+		for (int chapter = 1; chapter <= 10; chapter++) {
 			GameObject page = Headless.Child(grid.gameObject, "Chapter" + chapter);
 			// The first children are the level slots; CareerDataList takes all but the last four.
 			for (int level = 1; level <= 6; level++) {
@@ -285,7 +285,7 @@ public static partial class Scenes
 		}
 		Wire(manager, "leftButton", Button(list, "LeftButton", career, "OnClickLeftButton").GetComponent<UIButton>());
 		Wire(manager, "rightButton", Button(list, "RightButton", career, "OnClickRightButton").GetComponent<UIButton>());
-		Wire(manager, "signObj", Nodes(Headless.Child(panel, "Signs"), "Sign", 2));
+		Wire(manager, "signObj", Nodes(Headless.Child(panel, "Signs"), "Sign", 10));
 		return career;
 	}
 

@@ -57,15 +57,17 @@ public class CareerDataList : MonoBehaviour
                 careerObj.Add(transform.GetChild(i).gameObject);
             }
         }
-        for (int i = 0; i < careerModeDataList.Count; i++)
+        // The slots show the list of the current mode (normal or expert).
+        List<LevelData> modeDataList = mode == 1 ? careerExpertModeDataList : careerModeDataList;
+        for (int i = 0; i < modeDataList.Count; i++)
         {
-            if (careerModeDataList[i].LevelChapter == ChapterNum)
+            if (modeDataList[i].LevelChapter == ChapterNum)
             {
                 // Data rows whose levelSmallNum falls outside the collected slots are skipped
                 // rather than indexed.
-                if (careerModeDataList[i].levelSmallNum < careerObj.Count)
+                if (modeDataList[i].levelSmallNum < careerObj.Count)
                 {
-                    careerObj[careerModeDataList[i].levelSmallNum].GetComponent<CareerDataSlot>().SetData(ChapterNum, mode, careerModeDataList[i]);
+                    careerObj[modeDataList[i].levelSmallNum].GetComponent<CareerDataSlot>().SetData(ChapterNum, mode, modeDataList[i]);
                 }
             }
         }

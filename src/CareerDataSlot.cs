@@ -252,9 +252,7 @@ public class CareerDataSlot : MonoBehaviour
                 }
                 break;
             case 1:
-                // The expert case reads ExpertLevelState from the normal list, not the expert
-                // list.
-                if (careerModeDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].ExpertLevelState != (int)eLevelState.lockState)
+                if (careerExpertDataList[(LevelChapter - 1) * 6 + _careerData.levelSmallNum - 1].ExpertLevelState != (int)eLevelState.lockState)
                 {
                     isChapter = false;
                 }
@@ -303,7 +301,7 @@ public class CareerDataSlot : MonoBehaviour
                 {
                     if (LevelChapter != 10)
                     {
-                        LevelDataHelper.updateLevelChapterState(LevelChapter, careerExpertDataList[LevelChapter * 6 - 1], mode, (int)eLevelState.finish);
+                        LevelDataHelper.updateLevelChapterState(LevelChapter, careerExpertDataList[LevelChapter * 6], mode, (int)eLevelState.finish);
                     }
                     else
                     {

@@ -83,7 +83,7 @@ public class GameModeSelectCarSlot : MonoBehaviour {
 					ToolsUtil.pushToast(MyLocalization.getMessageByKey("NOENOUGHCOIN",Language.chinese));
 				}
 			}else if(userCarData.getCarDataMessage().buyTokenId == 100002){	//	钻石购买
-				if(MainScreenTopDataManager.instance.userHelper.goldNumber >= userCarData.getCarDataMessage().buyPrice){
+				if(MainScreenTopDataManager.instance.userHelper.diamondsNumber >= userCarData.getCarDataMessage().buyPrice){
 					obj = Instantiate(Resources.Load("GeneralObj/GeneralButton") as GameObject) as GameObject;
 					obj.transform.parent = GameObject.Find ("UI Root").transform;
 					obj.transform.localScale = Vector3.one;

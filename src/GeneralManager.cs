@@ -163,9 +163,9 @@ public class GeneralManager : MonoBehaviour
 		careerExpertDataList = CareerDataManager.careerExpertDataList;
 
 		// The index assumes six levels per chapter, both counted from 1, e.g. chapter 3 level 2
-		// gives index 13. Both modes read careerModeDataList: mode 0 reads LevelState and mode 1
-		// reads ExpertLevelState. A nonzero state offers the single-level price and zero offers
-		// the chapter price. Other modes leave the label and isChapter untouched.
+		// gives index 13. Mode 0 reads LevelState of careerModeDataList and mode 1 reads
+		// ExpertLevelState of careerExpertDataList. A nonzero state offers the single-level price
+		// and zero offers the chapter price. Other modes leave the label and isChapter untouched.
 		switch (mode) {
 
 		case 0:
@@ -179,7 +179,7 @@ public class GeneralManager : MonoBehaviour
 			break;
 
 		case 1:
-			if(careerModeDataList[(chapter-1)*6+careerData.levelSmallNum-1].ExpertLevelState !=0){
+			if(careerExpertDataList[(chapter-1)*6+careerData.levelSmallNum-1].ExpertLevelState !=0){
 				descriptLabel.text =string.Format (MyLocalization.getMessageByKey("UNLOCKNOWLEVEL",Language.chinese),2,"钻石");
 				isChapter = false;
 			}else{
@@ -310,8 +310,8 @@ public class GeneralManager : MonoBehaviour
 		
 		}else if(isUnlockLevel)
 		{
-			// The costs 25 and 5 match the amounts shown by SetUnLockLevelData. The message is
-			// broadcast before the diamonds are deducted.
+			// The costs 25 and 5 (10 and 2 in expert mode) match the amounts shown by
+			// SetUnLockLevelData. The message is broadcast before the diamonds are deducted.
 			if(mode ==0)
 			{
 				if(isChapter)
@@ -338,11 +338,14 @@ public class GeneralManager : MonoBehaviour
 				}
 			}else if(mode == 1)
 			{
-				if(isChapter)
+				int price = isChapter ? 10 : 2;
+				if(MainScreenTopDataManager.instance.userHelper.diamondsNumber>=price)
 				{
 					GameObject.Find(className).BroadcastMessage(method,"0"+"|");
+					MainScreenTopDataManager.instance.UpDateDiamonLabel(-price);
 				}else{
-					GameObject.Find(className).BroadcastMessage(method,"0"+"|");
+					//alert no enough buy diamon
+					ToolsUtil.pushToast(MyLocalization.getMessageByKey("NOENOUGHDIAMON",Language.chinese));
 				}
 			}
 		}

@@ -60,6 +60,8 @@ public class LevelData {
 	public int[] baseRule;
 
 	private TrackData _trackData;
+	private int _dayCanUseNum;	//每天的挑战次数（database.db）
+	private string _tableName = DBTableStrings.BaseLevelTable;
 
 	//获取一个上面数组的第一个元素：注意这里没有进行数组的长度判断
 	public int FirstCoinRewardNum {
@@ -99,8 +101,10 @@ public class LevelData {
 	}
 
 	//初始化数据对象LevelData
-	public void initLevelDataMessage(){
+	public void initLevelDataMessage(string tableName = DBTableStrings.BaseLevelTable){
 		this._trackData = TrackData.getTrackDataById (this.trackId);
+		this._dayCanUseNum = this.canUseNum;
+		this._tableName = tableName;
 	}
 
 	public TrackData getTrackData(){
@@ -111,13 +115,12 @@ public class LevelData {
 	public void updateDataMessage(){
 		this.checkCanUseDayState ();
 
-		// Only progress fields are saved, keyed by id. Design fields and canUseDay are never
-		// written here.
+		// Only progress fields are saved, keyed by id, to the table the level was read from.
 		SQLiteUserHelper baseDB = new SQLiteUserHelper("userdatabase.db");
 
-		string[] keys = new string[]{"getStarNum","LevelState", "ExpertLevelState","PassLevelNum","canUseNum","currentChampionDan","currentWinPoint"};
-		string[] values = new string[]{this.getStarNum.ToString(),this.LevelState.ToString(), this.ExpertLevelState.ToString(),this.PassLevelNum.ToString(),this.canUseNum.ToString(),this.currentChampionDan.ToString(),this.currentWinPoint.ToString()};
-		baseDB.UpdateEncryptValuesById("基础关卡",keys,values,this.id.ToString());
+		string[] keys = new string[]{"getStarNum","LevelState", "ExpertLevelState","PassLevelNum","canUseNum","canUseDay","currentChampionDan","currentWinPoint"};
+		string[] values = new string[]{this.getStarNum.ToString(),this.LevelState.ToString(), this.ExpertLevelState.ToString(),this.PassLevelNum.ToString(),this.canUseNum.ToString(),this.canUseDay,this.currentChampionDan.ToString(),this.currentWinPoint.ToString()};
+		baseDB.UpdateEncryptValuesById(this._tableName,keys,values,this.id.ToString());
 		baseDB.CloseConnection();
 	}
 
@@ -126,7 +129,8 @@ public class LevelData {
 		//获取今天的时间，yyyyMMdd
 		string today = System.DateTime.Now.ToString("yyyyMMdd");
 		if (!this.canUseDay.Equals (today)) {
-
+			this.canUseDay = today;
+			this.canUseNum = this._dayCanUseNum;
 		}
 	}
 

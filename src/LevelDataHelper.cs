@@ -113,7 +113,7 @@ public class LevelDataHelper : MonoBehaviour {
 
 		for(int i = 0; i <levelDataList.Count; i++){
 			LevelData levelDataMessage = levelDataList[i];
-			levelDataMessage.initLevelDataMessage();
+			levelDataMessage.initLevelDataMessage(tableName);
 		}
 
 		return levelDataList;
@@ -125,18 +125,21 @@ public class LevelDataHelper : MonoBehaviour {
 		SQLiteUserHelper baseDB = new SQLiteUserHelper("userdatabase.db");
 
 		string levelStringKey = "LevelState";
-		if(gameMode == 1)
+		string levelTable = DBTableStrings.BaseLevelTable;
+		if(gameMode == 1){
 			levelStringKey = "ExpertLevelState";
+			levelTable = DBTableStrings.ExpertLevelTable;
+		}
 		// Stored values are encrypted, so the WHERE clause compares the encrypted form of the
 		// chapter number. This only matches if encryption always gives the same output for the
 		// same input and key.
-		string cmdText1 = "update "+DBTableStrings.BaseLevelTable+" set "+levelStringKey+"='" + ToolsUtil.MD5EncryptString(state.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'" ;
+		string cmdText1 = "update "+levelTable+" set "+levelStringKey+"='" + ToolsUtil.MD5EncryptString(state.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'" ;
 		baseDB.ExecuteNonQuery(cmdText1);
 
-		// In the expert table, only the chapter's first small level (LevelSmallNum 0) is set to
-		// state 2.
+		// A finished normal chapter opens its first expert level (LevelSmallNum 0, state 2).
 		string cmdText2 = "update "+DBTableStrings.ExpertLevelTable+" set ExpertLevelState='"+ToolsUtil.MD5EncryptString(2.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false))+"' where LevelChapter like '"+ToolsUtil.MD5EncryptString(levelChapterNumber.ToString(), ToolsUtil.getMD5KeyString("userdatabase.db", false))+"' and LevelSmallNum like '"+ToolsUtil.MD5EncryptString("0", ToolsUtil.getMD5KeyString("userdatabase.db", false))+"'";
-		baseDB.ExecuteNonQuery(cmdText2);
+		if(gameMode == 0)
+			baseDB.ExecuteNonQuery(cmdText2);
 		baseDB.CloseConnection ();
 
 		if (nextChapterFirstPointLevelData != null) {

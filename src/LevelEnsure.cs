@@ -137,6 +137,7 @@ public class LevelEnsure : MonoBehaviour
 					default:
 						break;
 				}
+				levelDescriptLabel.text = levelData.PassCondition;
 			}
 			leaveNumObj.SetActive (false);
 			break;
@@ -350,16 +351,10 @@ public class LevelEnsure : MonoBehaviour
 	public void SelectCar(){
 		this.gameObject.SetActive (false);
 		selectCarObj.SetActive(true);
-		// Career levels use select-car slot 2 and ModeNum 3; every other type uses slot 3 and
-		// ModeNum 4.
-		if(levelData.LevelType == 0){
-			GameModeSelectManager.instance.ModeNum = 3;
-			GameModeSelectManager.instance.gameModeObjs[2] = selectCarObj;
-		}
-		else{
-			GameModeSelectManager.instance.ModeNum = 4;
-			GameModeSelectManager.instance.gameModeObjs[3] = selectCarObj;
-		}
+		// The level slots open the confirm at depth 2, so the car choice is depth 3 (ModeNum 3,
+		// select-car slot 2).
+		GameModeSelectManager.instance.ModeNum = 3;
+		GameModeSelectManager.instance.gameModeObjs[2] = selectCarObj;
 		selectCarObj.GetComponent<GameModeSelectCar>().SetData(levelData,this);
 	}
 	

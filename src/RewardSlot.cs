@@ -95,16 +95,16 @@ public class RewardSlot : MonoBehaviour {
             ComponentData comp = ComponentData.getBaseComponentDataById(rewardID);
             switch (comp.componentType)
             {
-                case 1://石头，引擎
+                case 0://石头，引擎
                     rewardSprite.spriteName = "car_gaizhuang_yinqing";
                     break;
-                case 2://锁链，变速
+                case 1://锁链，变速
                     rewardSprite.spriteName = "car_gaizhuang_biansu";
                     break;
-                case 3://齿轮，轮胎
+                case 2://齿轮，轮胎
                     rewardSprite.spriteName = "car_gaizhuang_luntai";
                     break;
-                case 4://火花
+                case 3://火花
                     rewardSprite.spriteName = "car_gaizhuang_danqi";
                     break;
                 default:

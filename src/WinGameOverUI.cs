@@ -388,11 +388,11 @@ public class WinGameOverUI : MonoBehaviour {
                     {
 						careerLevelDataList[_levelData.id].LevelState = 1;
 						careerLevelDataList[_levelData.id + 1].LevelState = 2;
-						// Every sixth stage id starts a new chapter, so the expert entry of that
-						// chapter is unlocked. Example: id+1 = 7 unlocks expert entry 1.
+						// A win inside a chapter opens that chapter's first expert level (six
+						// per chapter). Example: id+1 = 7 opens expert entry 6 (chapter 2).
 						if((_levelData.id + 1) % 6 != 0){
-							careerExpertDataList[(_levelData.id + 1) / 6].ExpertLevelState = 2;
-                            careerExpertDataList[(_levelData.id + 1) / 6].updateDataMessage();
+							careerExpertDataList[(_levelData.id + 1) / 6 * 6].ExpertLevelState = 2;
+                            careerExpertDataList[(_levelData.id + 1) / 6 * 6].updateDataMessage();
 						}
 						careerLevelDataList[_levelData.id].updateDataMessage();
                         careerLevelDataList[_levelData.id + 1].updateDataMessage();
@@ -432,13 +432,15 @@ public class WinGameOverUI : MonoBehaviour {
 				else if(LevelEnsure.gameMode == 1)
 				{
 					ToolsUtil.userEvent("1","challenge_expert_state",_levelData.LevelChapter.ToString() + "-" + _levelData.levelSmallNum.ToString(), "0");
-					// Expert unlocking stays within the same chapter.
-					if(_levelData.id + 1 < careerLevelDataList.Count && _levelData.LevelChapter == careerLevelDataList[_levelData.id + 1].LevelChapter && careerLevelDataList[_levelData.id + 1].ExpertLevelState == 0)
+					// Expert unlocking stays within the same chapter; the expert list holds six
+					// levels per chapter.
+					int expertIndex = (_levelData.LevelChapter - 1) * 6 + _levelData.levelSmallNum;
+					if(expertIndex + 1 < careerExpertDataList.Count && _levelData.LevelChapter == careerExpertDataList[expertIndex + 1].LevelChapter && careerExpertDataList[expertIndex + 1].ExpertLevelState == 0)
 					{
-						careerLevelDataList[_levelData.id].ExpertLevelState = 1;
-						careerLevelDataList[_levelData.id].updateDataMessage();
-						careerLevelDataList[_levelData.id + 1].ExpertLevelState = 2;
-						careerLevelDataList[_levelData.id + 1].updateDataMessage();
+						careerExpertDataList[expertIndex].ExpertLevelState = 1;
+						careerExpertDataList[expertIndex].updateDataMessage();
+						careerExpertDataList[expertIndex + 1].ExpertLevelState = 2;
+						careerExpertDataList[expertIndex + 1].updateDataMessage();
 					}
 
 					if (_levelData.PassLevelNum <= 0) {
