@@ -6,7 +6,7 @@ public class RaceTests
 	const string Ui = "UI Root/Container/";
 	const string Hud = "GameInUI Root/Container/GameInMainUI/";
 
-	static void Steer(float wait, float hold)
+	internal static void Steer(float wait, float hold)
 	{
 		Headless.Run(wait);
 		Program.Command("call SteerButton.OnButtonDown");
