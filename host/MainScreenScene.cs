@@ -110,11 +110,9 @@ public static partial class Scenes
 		Wire(topButton, "MainScreenCarPortButton", carPort.GetComponent<UIButton>());
 		Move(topButton, carPort, "carPortSprite", "backSprite");
 		Hide(carPort, "backSprite");
-		// Depths 2 to 4 are the older refit panels, which set panelNum without pushing themselves.
+		// The scripts that open a panel deeper than the refit page set its entry themselves.
 		GameObject refitFirst = refit.transform.Find("RefitFirst").gameObject;
-		Wire(topButton, "panelObj", new GameObject[] {
-			selectCarUI, refitFirst, Headless.Child(refit, "Rifit"), Headless.Child(refit, "CarRemake"), Headless.Child(refit, "CarStyle"), null
-		});
+		Wire(topButton, "panelObj", new GameObject[] { selectCarUI, refitFirst, null, null, null, null });
 
 		Wire(objManager, "selectCarObj", selectCarUI);
 		Wire(objManager, "gameLevelSelectObj", gameLevelSelect);
@@ -423,7 +421,6 @@ public static partial class Scenes
 		Wire(manager, "partHouseButton", Button(first, "PartHouseButton", refit, "OnClickPartHouseButton"));
 		Move(manager, Button(first, "GeneralTextureButton", refit, "OnClickGeneralTexture"), "usualSprite");
 		Move(manager, Button(first, "SpecialTextureButton", refit, "OnClickSpecialTexture"), "specialSprite");
-		Opener(first, "OldRefitButton", Headless.Child(refit, "Rifit"));
 
 		// The equipment view: the car's four component slots (engine, gearbox, tyre, nitro) and its score.
 		Component equipView = Script(partRefit, "MainScreenPartHouseManager");
@@ -456,41 +453,24 @@ public static partial class Scenes
 		Wire(advanceManager, "leftStarSprites", Row<UISprite>(advance, "LeftStar", 5));
 		Wire(advanceManager, "rightStarSprites", Row<UISprite>(advance, "RightStar", 5));
 		Wire(advanceManager, "advanceGrid", Widget<UIGrid>(advance, "Grid"));
-		Button(advance, "AdvanceButton", advance, "OnClickAdvanceButton");
+		GameObject advanceButton = Button(advance, "AdvanceButton", advance, "OnClickAdvanceButton");
 		Closer(advance, "CloseButton", advance);
+
+		// The sale panel is the component's detail: its strengthen, equip and forge (advance) buttons,
+		// shared by both part house managers, call the equipment view's handlers.
+		UIButton[] componentButtons = {
+			Delegate(sale, "StrongButton", equipView, "OnClickStrongButton"), Delegate(sale, "EquipButton", equipView, "OnClickEquipButton"),
+			Delegate(sale, "StrikeButton", equipView, "OnClickStrikeButton"), advanceButton.GetComponent<UIButton>()
+		};
+		foreach (Component view in new[] { equipView, partHouse.GetComponent("MainScreenPartHouseManager") }) {
+			string[] fields = { "strongButton", "equipButton", "strikeButton", "advanceButton" };
+			for (int i = 0; i < fields.Length; i++)
+				Wire(view, fields[i], componentButtons[i]);
+		}
 
 		Script(blueTexture, "MainScreenMapTextureSlot");
 		Button(blueTexture, "CloseButton", top, "OnClickBackButton");
 
-		// The older refit: four parts up to level 5 for coins (the price is the label's text), then
-		// the expert refit and the custom-plate panels.
-		GameObject rifit = Hide(refit, "Rifit");
-		GameObject carRemake = Hide(refit, "CarRemake");
-		GameObject carStyle = Hide(refit, "CarStyle");
-		Component rifitScript = Script(rifit, "MainScreenRifit");
-		Closer(rifit, "CloseButton", rifit);
-		string[] parts = { "engine", "drive", "tire", "Nitrogen" };
-		string[] handlers = { "OnClickEngineButton", "OnClickDriveButton", "OnClickTireButton", "OnClickNitrogenButton" };
-		string[] prices = { "1000", "800", "600", "1200" };
-		for (int i = 0; i < 4; i++) {
-			GameObject partButton = Button(rifit, char.ToUpper(parts[i][0]) + parts[i].Substring(1) + "Button", rifit, handlers[i]);
-			Move(rifitScript, partButton, parts[i] + "Sprite", parts[i] + "LevelSprite", parts[i] + "CoinLabel");
-			Widget<UILabel>(partButton, parts[i] + "CoinLabel").text = prices[i];
-		}
-		GameObject zhuanJia = Button(rifit, "ZhuanJiaButton", rifit, "OnClickZhuanJia");
-		Wire(rifitScript, "zhuanjiaSprite", zhuanJia.AddComponent<UISprite>());
-		zhuanJia.SetActive(false);
-		GameObject editor = Button(rifit, "CarEditorButton", rifit, "OnClickCarEditorButton");
-		Wire(rifitScript, "carEditorButton", editor.AddComponent<UISprite>());
-		editor.SetActive(false);
-		Wire(rifitScript, "carEditorObj", carRemake);
-		Wire(Script(carRemake, "MainScreenCarRemake"), "carStyleObj", carStyle);
-		Button(carRemake, "PlateButton", carRemake, "CarPlateCustomized");
-		Component style = Script(carStyle, "MainScreenCarStyle");
-		Wire(style, "editorCarPlate", Headless.Child(carStyle, "EditorCarPlate"));
-		Wire(style, "carPlateStyle", Hide(carStyle, "CarPlateStyle"));
-		Button(carStyle, "EditorTab", carStyle, "EditorCarPlate");
-		Button(carStyle, "StyleTab", carStyle, "CarPlateStyle");
 		return refit;
 	}
 
@@ -846,6 +826,17 @@ public static partial class Scenes
 		go.AddComponent<UIButton>();
 		Message(go, target, method);
 		return go;
+	}
+
+	/// <summary>A button whose UIButton calls the script's method on a touch (an onClick wired in the inspector), also while the script's panel is hidden.</summary>
+	static UIButton Delegate(GameObject parent, string path, Component script, string method)
+	{
+		GameObject go = Headless.Child(parent, path);
+		go.AddComponent<BoxCollider>();
+		UIButton button = go.AddComponent<UIButton>();
+		if (script != null)
+			button.onClick.Add(new EventDelegate((MonoBehaviour)script, method));
+		return button;
 	}
 
 	/// <summary>A toggle of a radio group whose touch also sends method to target.</summary>

@@ -19,7 +19,7 @@ public class CarAndPanelTests
 	static UserCarData Car(int id) { return UserCarData.getUserCarDataList()[id]; }
 	static int Parts(int baseId) { return PartData.getAllUserPartDataByBaseId(baseId).Count; }
 	static void AddParts(int baseId, int n) { PartData.addPartDataMessage(PartData.getBasePartDataById(baseId), n, true); }
-	static void Call(string method) { Program.Command("call MainScreenTopDataManager." + method); }
+	static MainScreenTopDataManager Top { get { return MainScreenTopDataManager.instance; } }
 	static void Reload() { Application.LoadLevel("MainScreen"); Headless.Frame(); Headless.Frame(); }
 
 	static string Notice()
@@ -43,8 +43,8 @@ public class CarAndPanelTests
 	{
 		Game.MainScreen();
 		Assert.Equal(new[] { "5000", "50", "新手车队", "1" }, Labels(C + "Top/", "coinLabel", "diamonLabel", "playerName", "playerLevelLabel"));
-		Call("UpDateCoinLabel 300");
-		Call("UpDateDiamonLabel -20");
+		Top.UpDateCoinLabel(300);
+		Top.UpDateDiamonLabel(-20);
 		Assert.Equal(new[] { "5300", "30" }, Labels(C + "Top/", "coinLabel", "diamonLabel"));
 		Assert.Equal(new[] { 5300, 30 }, new[] { User().goldNumber, User().diamondsNumber });
 	}
@@ -53,22 +53,18 @@ public class CarAndPanelTests
 	public void ExperiencePastALevelPaysTheTeamLevelRewardAndShowsTheNotice()
 	{
 		Game.MainScreen();
-		Call("UpDatePlayerCurrentExp 150");
+		// A level is reached exactly at its need grade and not one below.
+		Top.UpDatePlayerCurrentExp(99);
+		Assert.Equal(new[] { 1, 5000 }, new[] { User().playerLevel, User().goldNumber });
+		Top.UpDatePlayerCurrentExp(100);
 		Assert.Equal("车队等级提升至2\n奖励金币：1000\n奖励钻石：5", Notice());
 		Assert.Equal(new[] { "2", "6000" }, Labels(C + "Top/", "playerLevelLabel", "coinLabel"));
 		UserHelper user = User();
-		Assert.Equal(new[] { 2, 150, 6000, 55 }, new[] { user.playerLevel, user.currentExp, user.goldNumber, user.diamondsNumber });
-	}
-
-	[Fact]
-	public void ALevelIsReachedExactlyAtItsNeedGradeAndNotOneBelow()
-	{
-		Game.MainScreen();
-		int[][] steps = { new[] { 99, 1, 5000 }, new[] { 100, 2, 6000 }, new[] { 4499, 9, 10500 }, new[] { 4500, 10, 15500 } };
+		Assert.Equal(new[] { 2, 100, 6000, 55 }, new[] { user.playerLevel, user.currentExp, user.goldNumber, user.diamondsNumber });
+		int[][] steps = { new[] { 4499, 9, 10500 }, new[] { 4500, 10, 15500 } };
 		foreach (int[] step in steps) {
-			Call("UpDatePlayerCurrentExp " + step[0]);
-			Assert.Equal(step[1], User().playerLevel);
-			Assert.Equal(step[2], User().goldNumber);
+			Top.UpDatePlayerCurrentExp(step[0]);
+			Assert.Equal(new[] { step[1], step[2] }, new[] { User().playerLevel, User().goldNumber });
 		}
 		// The top level of the table must still load the main screen and the profile.
 		Reload();
@@ -76,6 +72,21 @@ public class CarAndPanelTests
 		Game.Click(C + "Top/PlayerButton");
 		Assert.Equal("car_tanchuang_dengji_jinshu1", Sprite(C + "PlayerLevel/LevelDigit0"));
 		Assert.Equal("car_tanchuang_dengji_jinshu0", Sprite(C + "PlayerLevel/LevelDigit1"));
+	}
+
+	[Fact]
+	public void TouchingTheCarHidesTheScreenToTurnTheCameraAndBackRestoresIt()
+	{
+		Game.MainScreen();
+		Behaviour orbit = GameObject.Find("CameraPivot/Main Camera").GetComponent<CarRotateCamera>();
+		Game.Click(C + "ViewCar");
+		Assert.False(On(C + "SelectCar"));
+		Assert.True(orbit.enabled);
+		Game.Click(C + "ViewCar/BackButton");
+		Headless.Run(1f);
+		Assert.True(On(C + "SelectCar"));
+		Assert.False(orbit.enabled);
+		Assert.False(On(C + "ViewCar/BackButton"));
 	}
 
 	[Fact]
@@ -108,7 +119,7 @@ public class CarAndPanelTests
 	public void BuyingALockedCarWithCoinsUnlocksItAndItStaysTheChosenCar()
 	{
 		Game.MainScreen();
-		Call("UpDateCoinLabel 20000");
+		Top.UpDateCoinLabel(20000);
 		Game.Click(C + "SelectCar/RightButton");
 		Game.Click(C + "SelectCar/BuyButton");
 		Assert.Equal("是否花费20000金币购买这辆赛车？", Label("UI Root/GeneralButton(Clone)/descriptLabel"));
@@ -137,7 +148,7 @@ public class CarAndPanelTests
 		Assert.True(Car(1).isLocked && Car(2).isLocked);
 		Assert.Equal(new[] { 5000, 50 }, new[] { User().goldNumber, User().diamondsNumber });
 		Game.Click(C + "Top/CarPortButton");
-		Call("UpDateDiamonLabel 250");
+		Top.UpDateDiamonLabel(250);
 		Game.Click(C + "SelectCar/BuyButton");
 		Assert.Equal("是否花费300钻石购买这辆赛车？", Label("UI Root/GeneralButton(Clone)/descriptLabel"));
 		Game.Click("UI Root/GeneralButton(Clone)/EnsureButton");
@@ -160,7 +171,12 @@ public class CarAndPanelTests
 		Game.MainScreen();
 		Game.Click(C + "Top/CarPortButton");
 		Assert.Equal(new[] { "150Km/h", "9s", "1.00", "36Km/h", "100[FF0000FF]+0[-]", "200" }, Labels(R, Stats));
+		int before = Program.Server.Requests.Count;
 		Game.Click(Strong);
+		Program.Wait(1f);
+		// The saved car reaches the game server with the player's other cars.
+		lock (Program.Server.Requests)
+			Assert.Contains(Program.Server.Requests.Skip(before), b => b.Contains("mid=4") && Uri.UnescapeDataString(b).Contains("\"id\":0,\"grade\":0,\"isLocked\":false,\"stoneNumber\":1,"));
 		Assert.Equal("4800", Label(C + "Top/coinLabel"));
 		Assert.Equal(new[] { "153Km/h", "9s", "1.02", "37Km/h", "110[FF0000FF]+0[-]", "400" }, Labels(R, Stats));
 		Assert.True(On(R + "Stone0") && !On(R + "Stone1"));
@@ -193,11 +209,11 @@ public class CarAndPanelTests
 	{
 		Game.MainScreen();
 		FullyStrengthened();
-		Call("UpDateCoinLabel -2001");
+		Top.UpDateCoinLabel(-2001);
 		Game.Click(C + "Top/CarPortButton");
 		Game.Click(Strong);
 		Assert.Equal("金币不足", Notice());
-		Call("UpDateCoinLabel 1");
+		Top.UpDateCoinLabel(1);
 		AddParts(300104, 1);
 		AddParts(300105, 1);
 		Game.Click(Strong);
@@ -222,7 +238,7 @@ public class CarAndPanelTests
 			Game.Click(Strong);
 		Assert.Equal("钻石不足", Notice());
 		Assert.Equal(new[] { 5000, 5, 3 }, new[] { User().goldNumber, User().diamondsNumber, Car(2).stoneNumber });
-		Call("UpDateDiamonLabel 95");
+		Top.UpDateDiamonLabel(95);
 		Game.Click(Strong);
 		Game.Click(Strong);
 		Assert.Equal(new[] { "210Km/h", "420[FF0000FF]+0[-]", "0" }, Labels(R, "speedLabel", "totalScore", "carStrongPrice"));
@@ -235,13 +251,14 @@ public class CarAndPanelTests
 	public void TheProfileShowsLevelExperienceAndBadgeAndRenamesTheTeamMaskingSensitiveWords()
 	{
 		Game.MainScreen();
-		Call("UpDatePlayerCurrentExp 1000");
+		Top.UpDatePlayerCurrentExp(1000);
 		Game.Click(C + "Top/PlayerButton");
 		Assert.Equal("1000/1500", Label(C + "PlayerLevel/expLabel"));
 		Assert.Equal("car_tanchuang_dengji_jinshu5", Sprite(C + "PlayerLevel/LevelDigit0"));
 		Assert.Equal("car_xuanche_tanchuang_dengji_zhongji", Sprite(C + "PlayerLevel/carTeamLevelSprite"));
 		Game.Click(C + "PlayerLevel/RenameButton");
-		Program.Command("call UIInput.set_value 官方闪电");
+		Game.Click(C + "CarTeam/NameInput");
+		Program.Command("type 官方闪电");
 		Assert.Equal("**闪电", Label(C + "CarTeam/NameInput/Label"));
 		Game.Click(C + "CarTeam/EnsureButton");
 		Assert.False(On(C + "CarTeam"));
@@ -286,7 +303,8 @@ public class CarAndPanelTests
 		Game.Click(C + "Setting/ActiveCodeButton");
 		int before = Program.Server.Requests.Count;
 		Game.Click(C + "ActiveCode/ExchangeButton");
-		Program.Command("call UIInput.set_value KART2024");
+		Game.Click(C + "ActiveCode/exchangeCodeInput");
+		Program.Command("type KART2024");
 		Game.Click(C + "ActiveCode/ExchangeButton");
 		Program.Wait(1f);
 		lock (Program.Server.Requests)
