@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -27,19 +26,6 @@ public class CareerTests
 		LevelDataHelper.updateLevelChapterState(1, Levels()[6], 0, 1);
 	}
 
-	static string Stderr(Action act)
-	{
-		TextWriter old = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try {
-			act();
-		} finally {
-			Console.SetError(old);
-		}
-		return log.ToString();
-	}
-
 	[Fact]
 	public void LevelsAndChaptersUnlockForDiamondsTooFewAreRefusedAndTheyStayAfterARelaunch()
 	{
@@ -52,7 +38,7 @@ public class CareerTests
 		Assert.Contains(Dialog + "descriptLabel = \"是否花费25钻石解锁本章全部关卡？\"", Program.Show());
 		Game.Click(Dialog + "EnsureButton");
 		Game.Click(Grid + "Chapter3/Level3");
-		Assert.Contains("[device] pushToast 钻石不足", Stderr(() => Game.Click(Dialog + "EnsureButton")));
+		Assert.Contains("[device] pushToast 钻石不足", MissionShopTests.Stderr(() => Game.Click(Dialog + "EnsureButton")));
 
 		Game.Launch(data);
 		Career();
@@ -76,7 +62,7 @@ public class CareerTests
 		Assert.Contains(Ensure + "levelDescriptLabel = \"以第3名或更好的名次到达终点\"", shown);
 		Assert.Contains(Ensure + "RewardGrid/RewardPrefab(Clone)/rewardSprite [car_gaizhuang_yinqing]", shown);
 		Game.Click(Ensure + "SelectCarButton");
-		string log = Stderr(() => Game.Click(Select + "RecommendCar/CarIconGrid/CarIconSprite(Clone)#2"));
+		string log = MissionShopTests.Stderr(() => Game.Click(Select + "RecommendCar/CarIconGrid/CarIconSprite(Clone)#2"));
 		Assert.Contains("[device] pushToast 钻石不足", log);
 		Assert.Null(Program.Find("UI Root/GeneralButton(Clone)"));
 		Game.Click(Select + "BackButton");
@@ -152,7 +138,7 @@ public class CareerTests
 		Game.Click(Ensure + "SelectCarButton");
 		Game.Click(Select + "BackButton");
 		Assert.Contains(Ensure + "gameModeLabel = \"赏金赛\"", Program.Show());
-		Assert.Contains("[device] pushToast 挑战次数已用完", Stderr(() => Game.Click(Ensure + "SureButton")));
+		Assert.Contains("[device] pushToast 挑战次数已用完", MissionShopTests.Stderr(() => Game.Click(Ensure + "SureButton")));
 		Headless.Run(5f);
 		Assert.Equal("MainScreen", Application.loadedLevelName);
 

@@ -25,7 +25,7 @@ public class MissionShopTests
 		return Program.Show().Where(s => s.Contains("Mission/Grid/MissionPrefab(Clone)/missionDescript")).Select(s => s.Split('"')[1]).ToArray();
 	}
 
-	static string Stderr(Action act)
+	internal static string Stderr(Action act)
 	{
 		TextWriter old = Console.Error;
 		StringWriter log = new StringWriter();
