@@ -13,7 +13,7 @@ public class RaceTests
 	/// holds the steer button toward the road four waypoints ahead (past a fork, on that branch) and
 	/// lets go when the kart points at it. Until the race scene is up it only waits.
 	/// </summary>
-	static void Drive(float seconds, int branch = 0, Func<bool> done = null)
+	internal static void Drive(float seconds, int branch = 0, Func<bool> done = null)
 	{
 		string held = null;
 		for (float t = 0; t < seconds && Program.Find(Hud + "GameOver") == null && (done == null || !done()); t += 0.1f) {
