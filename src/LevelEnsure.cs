@@ -351,10 +351,16 @@ public class LevelEnsure : MonoBehaviour
 	public void SelectCar(){
 		this.gameObject.SetActive (false);
 		selectCarObj.SetActive(true);
-		// The level slots open the confirm at depth 2, so the car choice is depth 3 (ModeNum 3,
-		// select-car slot 2).
-		GameModeSelectManager.instance.ModeNum = 3;
-		GameModeSelectManager.instance.gameModeObjs[2] = selectCarObj;
+		// The car choice is one deeper than the confirm: a confirm at depth 2 (the career and daily
+		// invite slots) gives select-car slot 2 and ModeNum 3; one at depth 3 gives slot 3 and ModeNum 4.
+		if(GameModeSelectManager.instance.ModeNum == 2){
+			GameModeSelectManager.instance.ModeNum = 3;
+			GameModeSelectManager.instance.gameModeObjs[2] = selectCarObj;
+		}
+		else{
+			GameModeSelectManager.instance.ModeNum = 4;
+			GameModeSelectManager.instance.gameModeObjs[3] = selectCarObj;
+		}
 		selectCarObj.GetComponent<GameModeSelectCar>().SetData(levelData,this);
 	}
 	
