@@ -60,5 +60,6 @@ public class GameModeSelectCar : MonoBehaviour
     {
         this.gameObject.SetActive(false);
         levelEnsureObj.SetActive(true);
+        GameModeSelectManager.instance.ModeNum--;
     }
 }

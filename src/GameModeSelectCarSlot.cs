@@ -98,6 +98,7 @@ public class GameModeSelectCarSlot : MonoBehaviour {
 			// and the chosen car is stored under "CarId" for the race scene.
 			GameModeSelectManager.instance.levelEnsureObj.SetActive(true);
 			GameModeSelectManager.instance.selectCarObj.SetActive(false);
+			GameModeSelectManager.instance.ModeNum --;
 			levelSure.carName.text = this.carName.text;
 			levelSure.carIcon.spriteName = recommendCarName + "1";
 			PlayerPrefs.SetInt("CarId",userCarData.id);

@@ -72,6 +72,14 @@ public class CareerTests
 		shown = Program.Show();
 		Assert.Contains(Ensure + "gameModeLabel = \"专家模式-胜者为王\"", shown);
 		Assert.Contains(Ensure + "levelDescriptLabel = \"赛车耐久不为零到达终点\"", shown);
+		// A car chosen and the chooser reopened: Back steps to the confirm, then to the map.
+		Game.Click(Ensure + "SelectCarButton");
+		Game.Click(Select + "RecommendCar/CarIconGrid/CarIconSprite(Clone)#1");
+		Game.Click(Ensure + "SelectCarButton");
+		Game.Click(Select + "BackButton");
+		Assert.Contains(Ensure + "carName = \"风火轮\"", Program.Show());
+		Game.Click(Select + "BackButton");
+		Assert.NotNull(Program.Find(Grid + "Chapter1/Level1"));
 	}
 
 	// Plays the expert race opened from the confirm (track 1, no in-race tips) as RaceTests drives,
@@ -130,6 +138,8 @@ public class CareerTests
 		Game.Click(Select + "ModeSelect/CoinChallengeButton");
 		Assert.Contains(Invite + "/CanUse0 [car_xuanguan3_cishu1]", Program.Show());
 		Game.Click(Invite);
+		Game.Click(Ensure + "SelectCarButton");
+		Game.Click(Select + "RecommendCar/BackButton");
 		Game.Click(Ensure + "SelectCarButton");
 		Game.Click(Select + "BackButton");
 		Assert.Contains(Ensure + "gameModeLabel = \"赏金赛\"", Program.Show());
