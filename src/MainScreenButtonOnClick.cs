@@ -14,7 +14,10 @@ public class MainScreenButtonOnClick : MonoBehaviour {
 	void Start () {
 		UserHelper uh=new UserHelper();
 		
-		// The labels start from the inspector values of coinNum and diamonNum.
+		// The labels start from the saved totals, or from the inspector values of coinNum and
+		// diamonNum before anything was saved.
+		coinNum = PlayerPrefs.GetInt("PlayerCoin",coinNum);
+		diamonNum = PlayerPrefs.GetInt("PlayerDiamon",diamonNum);
 		coinLabel.text = coinNum.ToString();
 		diamonLabel.text = diamonNum.ToString();
 	}

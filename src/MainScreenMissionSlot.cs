@@ -106,6 +106,7 @@ public class MainScreenMissionSlot : MonoBehaviour {
                             }
                         }
                         rewardCoinNumSprites[j].spriteName = "car_tanchuang_shu" + n[j];   
+                        rewardCoinNumSprites[j].gameObject.SetActive(true);
                     }
                     else if (rewardType[i] == (int)PropsData.PropDataType.Diamon)
                     {
@@ -117,6 +118,7 @@ public class MainScreenMissionSlot : MonoBehaviour {
                             }
                         }
                         rewardDiamonNumSprites[j].spriteName = "car_tanchuang_shu" + n[j];
+                        rewardDiamonNumSprites[j].gameObject.SetActive(true);
                     } 
                 }
             }

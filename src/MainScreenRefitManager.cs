@@ -273,7 +273,7 @@ public class MainScreenRefitManager : MonoBehaviour
 				carType.spriteName = "car_xuanche_dengji_A";//A,A+ (定义成最高值了)
 				carTypeAddSprite [0].gameObject.SetActive (true);
 				carTypeAddSprite [1].gameObject.SetActive (true);
-				carTypeAddSprite [1].spriteName = "car_xuanche_dengji_jiahao" + starLevel;
+				carTypeAddSprite [0].spriteName = "car_xuanche_dengji_jiahao" + starLevel;
 				carTypeAddSprite [1].spriteName = "car_xuanche_dengji_jiahao" + starLevel;
 				break;
 			}

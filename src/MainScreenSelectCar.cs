@@ -110,9 +110,8 @@ public class MainScreenSelectCar : MonoBehaviour
             CarsObj[i].transform.localEulerAngles = new Vector3(0, 180, 0);
             CarsObj[i].tag = "Untagged";
             CarsObj[i].transform.localScale = Vector3.one;
-            // Cars are spaced CarsObj.Length * 3 apart along x, so with 10 cars they sit 30 units
-            // apart, matching the -30 * carOrder offset in SetCarIsLock only for that count.
-            CarsObj[i].transform.localPosition = new Vector3(i * (CarsObj.Length * 3) - 0.43f, 0.012f, 0);
+            // Cars sit 30 units apart along x, matching the -30 * carOrder offset in SetCarIsLock.
+            CarsObj[i].transform.localPosition = new Vector3(i * 30 - 0.43f, 0.012f, 0);
             CarsObj[i].name = prefabAllCars[i].name;
             //屏幕下方的白色的车 生成
             carNumPoints[i] = Instantiate(Resources.Load("MainScreenPrefabs/MainScreenPointPrefab/PointSprite")) as GameObject;
@@ -395,14 +394,14 @@ public class MainScreenSelectCar : MonoBehaviour
                 carTypeAddSprite[0].spriteName = "car_xuanche_dengji_jiahao" + starLevel.ToString();
                 carTypeAddSprite[1].gameObject.SetActive(false);
                 break;
-            // "S" and any unknown grade use the A sprite with both plus sprites shown; only the
-            // second gets a star-level name here.
+            // "S" and any unknown grade use the A sprite with both plus sprites shown, each named
+            // by the star level.
             case "S":
             default:
                 _carType.spriteName = "car_xuanche_dengji_A";
                 carTypeAddSprite[0].gameObject.SetActive(true);
                 carTypeAddSprite[1].gameObject.SetActive(true);
-                carTypeAddSprite[1].spriteName = "car_xuanche_dengji_jiahao" + starLevel.ToString();
+                carTypeAddSprite[0].spriteName = "car_xuanche_dengji_jiahao" + starLevel.ToString();
                 carTypeAddSprite[1].spriteName = "car_xuanche_dengji_jiahao" + starLevel.ToString();
                 break;
         }

@@ -130,8 +130,10 @@ public class CarAndPanelTests
 	public void BuyingALockedCarWithCoinsUnlocksItAndItStaysTheChosenCar()
 	{
 		Game.MainScreen();
+		float centre = Program.Find("Cars/CarRow/HOTWHEELS").transform.position.x;
 		Top.UpDateCoinLabel(20000);
 		Game.Click(C + "SelectCar/RightButton");
+		Assert.Equal(centre, Program.Find("Cars/CarRow/BMWi8").transform.position.x, 3);
 		Game.Click(C + "SelectCar/BuyButton");
 		Assert.Equal("是否花费20000金币购买这辆赛车？", Label("UI Root/GeneralButton(Clone)/descriptLabel"));
 		Game.Click("UI Root/GeneralButton(Clone)/EnsureButton");
@@ -141,6 +143,7 @@ public class CarAndPanelTests
 		Assert.True(On(C + "SelectCar/RefitButton") && !On(C + "SelectCar/lockCarSprite"));
 		Reload();
 		Assert.Equal("宝马i8", Label(C + "SelectCar/carNameLabel"));
+		Assert.Equal(centre, Program.Find("Cars/CarRow/BMWi8").transform.position.x, 3);
 	}
 
 	[Fact]

@@ -75,6 +75,20 @@ public class MissionShopTests
 	}
 
 	[Fact]
+	public void AClaimedMissionsNextOneShowsAllTheDigitsOfItsReward()
+	{
+		Game.MainScreen();
+		MissionHelper.UpdateMissionDataByMissionAttribute(new[] { 14 }, new[] { 1 });
+		Game.Click(Ui + "Top/MissionButton");
+		Game.Click(Ui + "Mission/AchieveToggle");
+		Game.Click(Ui + "Mission/Grid/MissionPrefab(Clone)/GetButton");
+		// Mission 11 pays 5 diamonds; the next one (12) pays 10, two digits, as mission 13 beside it.
+		Assert.Equal(55, User().diamondsNumber);
+		Assert.Equal(new[] { "累计漂移5公里", "累计撞毁10辆对手赛车" }, Missions());
+		Assert.Equal(2, Program.Show().Count(s => s == Ui + "Mission/Grid/MissionPrefab(Clone)/DiamondReward/Digit1 [car_tanchuang_shu0]"));
+	}
+
+	[Fact]
 	public void MissionProgressStopsAtTheTargetAndAChainsLastMissionStaysClaimedAtTheBottom()
 	{
 		Game.MainScreen();
