@@ -19,13 +19,12 @@ public class CarTeamGradeData
 
     public int rewardDiamond;
 
-    /// <summary>
-    /// The helper's connection is not closed here, unlike the other loaders.
-    /// </summary>
     public static List<CarTeamGradeData> getAllCarTeamGradeDataList()
     {
         SQLiteHelper sqliteHelper = new SQLiteHelper("database.db");
-        return  ToolsUtil.parseDataTableToList(new CarTeamGradeData(), ToolsUtil.paresSqliteDataReaderToDataTable(sqliteHelper.ReadFullTable("车队等级")));
+        List<CarTeamGradeData> carTeamgradeDataList = ToolsUtil.parseDataTableToList(new CarTeamGradeData(), ToolsUtil.paresSqliteDataReaderToDataTable(sqliteHelper.ReadFullTable("车队等级")));
+        sqliteHelper.CloseConnection();
+        return carTeamgradeDataList;
     }
 
     /// <summary>
@@ -42,6 +41,7 @@ public class CarTeamGradeData
         string[] value = new string[] { currentlevel.ToString() };
 
         List<CarTeamGradeData> carTeamgradeDataList = ToolsUtil.parseDataTableToList(new CarTeamGradeData(), ToolsUtil.paresSqliteDataReaderToDataTable(sqliteHelper.ReadTable("车队等级", key, operation, value)));
+        sqliteHelper.CloseConnection();
         if (carTeamgradeDataList.Count > 0)
         {
             return carTeamgradeDataList[0];

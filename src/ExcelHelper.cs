@@ -179,9 +179,9 @@ public class ExcelHelper : MonoBehaviour {
 		// again.
 		async.allowSceneActivation = false;
 		TimeSpan passTime = DateTime.Now - loadingDateTime;
-		while(async.progress >= 0.9f) {			
+		while(async.progress < 0.9f) {			
 			ToolsUtil.debugLog ( "@#$ .....................passTime="+(DateTime.Now - loadingDateTime).TotalSeconds);
-			yield return async;	
+			yield return false;	
 		}
 		// Keeps the loading screen up at least 3 seconds from the start of the load.
 		while ( (DateTime.Now - loadingDateTime).TotalSeconds < 3) {

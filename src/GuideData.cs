@@ -29,8 +29,9 @@ public class GuideData : MonoBehaviour {
 	{
 		return "id="+id+",description="+description+",descriptionPosition_X="+descriptionPosition_X+",descriptionPosition_Y="+descriptionPosition_Y+
 				",isShowDescription="+isShowDescription+",description_Width="+description_Width+",description_Height="+description_Height+
-				",highLightPosition_X="+isClickComponentFun+",highLightPosition_Y="+isClickComponentFun+",highLight_Width="+hightLightComponentPath+
-				",highLight_Height="+hightLightComponentPath+",timeScale="+timeScale+",isCanSkipOnClickScreen="+isCanSkipOnClickScreen;
+				",button_PosX="+button_PosX+",button_PosY="+button_PosY+",button_Width="+button_Width+
+				",button_Height="+button_Height+",timeScale="+timeScale+",isCanSkipOnClickScreen="+isCanSkipOnClickScreen+
+				",hightLightComponentPath="+hightLightComponentPath+",isClickComponentFun="+isClickComponentFun;
 
 	}
 }

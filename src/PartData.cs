@@ -241,8 +241,7 @@ public class PartData
 	
 	/// <summary>
 	/// Each drop source must name a base level with the same chapter and level number minus one
-	/// whose TurnCardID text contains this id; otherwise it throws. The check is a substring match,
-	/// so id 1 also matches 11.
+	/// whose TurnCardID holds this id; otherwise it throws.
 	/// </summary>
 	public void checekPartDataMessage()
 	{
@@ -257,7 +256,7 @@ public class PartData
 				int mLevelSmallNum = this.partGetChapterLevels[i][1]; // 获取目标关卡的小关数
 				if(levelDate.LevelChapter==mChapterId 
 				   && levelDate.levelSmallNum==mLevelSmallNum - 1
-				   && ToolsUtil.paresObjectArrayToString(levelDate.TurnCardID).Contains(this.id.ToString()))
+				   && Array.IndexOf(levelDate.TurnCardID, this.id) >= 0)
 				{
 					break;
 				}else 

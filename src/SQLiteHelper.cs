@@ -25,7 +25,7 @@ public class SQLiteHelper
 	/// <summary>
 	/// values[i] is bound to the parameter @pi of the query.
 	/// </summary>
-	private SqliteDataReader ExecuteQuery(string queryString, string[] values)
+	protected SqliteDataReader ExecuteQuery(string queryString, string[] values)
 	{
 		SqliteCommand dbCommand = dbConnection.CreateCommand();
 		dbCommand.CommandText = queryString;

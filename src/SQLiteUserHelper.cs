@@ -31,17 +31,19 @@ public class SQLiteUserHelper : SQLiteHelper
             throw new SqliteException("values.Length!=fieldCount");
         }
 
-        // Encrypted values are added without surrounding quotes. The overload that takes columns
-        // adds them.
+        // The encrypted values are bound as the parameters @p0, @p1, ...
+        string[] encryptValues = new string[values.Length];
         StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.Append("INSERT INTO " + tableName + " VALUES (" + ToolsUtil.MD5EncryptString(values[0], ToolsUtil.getMD5KeyString("userdatabase.db",false)));
+		stringBuilder.Append("INSERT INTO " + tableName + " VALUES (@p0");
+		encryptValues[0] = ToolsUtil.MD5EncryptString(values[0], ToolsUtil.getMD5KeyString("userdatabase.db",false));
 		for (int i = 1; i < values.Length; ++i)
         {
-			stringBuilder.Append(", " + ToolsUtil.MD5EncryptString(values[i], ToolsUtil.getMD5KeyString("userdatabase.db",false)));
+			stringBuilder.Append(", @p" + i);
+			encryptValues[i] = ToolsUtil.MD5EncryptString(values[i], ToolsUtil.getMD5KeyString("userdatabase.db",false));
 		}
 		stringBuilder.Append(" )");
 		
-		return ExecuteQuery(stringBuilder.ToString());
+		return ExecuteQuery(stringBuilder.ToString(), encryptValues);
     }
 
     /// <summary>
@@ -146,11 +148,11 @@ public class SQLiteUserHelper : SQLiteHelper
         {
             query += ", " + colNames[i] + "='" + ToolsUtil.MD5EncryptString(colValues[i], ToolsUtil.getMD5KeyString("userdatabase.db", false)) + "'";
         }
-		// The operation goes between key and the encrypted value with no spaces and no quotes,
-		// e.g. key "id" and operation "=" give id=E(value).
-		query += " WHERE " + key + operation + ToolsUtil.MD5EncryptString(value, ToolsUtil.getMD5KeyString("userdatabase.db",false));
+		// The operation goes between key and the parameter with no spaces, e.g. key "id" and
+		// operation "=" give id=@p0, with E(value) bound to @p0.
+		query += " WHERE " + key + operation + "@p0";
 
-        return ExecuteQuery(query);
+        return ExecuteQuery(query, new string[] { ToolsUtil.MD5EncryptString(value, ToolsUtil.getMD5KeyString("userdatabase.db",false)) });
     }
 
 	/// <summary>
@@ -208,14 +210,17 @@ public class SQLiteUserHelper : SQLiteHelper
             throw new SqliteException("colNames.Length!=colValues.Length || operations.Length!=colNames.Length || operations.Length!=colValues.Length");
         }
         
-		// A row is deleted if any one condition holds. Each compared value is encrypted and not
-		// quoted.
-		string query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+		// A row is deleted if any one condition holds. Each compared value is encrypted and bound
+		// as a parameter.
+		string[] encryptValues = new string[colValues.Length];
+		encryptValues[0] = ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+		string query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + "@p0";
 		for (int i = 1; i < colValues.Length; ++i)
         {
-            query += " OR " + colNames[i] + operations[i] + ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+            query += " OR " + colNames[i] + operations[i] + "@p" + i;
+            encryptValues[i] = ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
         }
-        return ExecuteQuery(query);
+        return ExecuteQuery(query, encryptValues);
     }
 
     /// <summary>
@@ -229,12 +234,15 @@ public class SQLiteUserHelper : SQLiteHelper
         }
         
 		// A row is deleted only when all conditions hold.
-		string query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+		string[] encryptValues = new string[colValues.Length];
+		encryptValues[0] = ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+		string query = "DELETE FROM " + tableName + " WHERE " + colNames[0] + operations[0] + "@p0";
 		for (int i = 1; i < colValues.Length; ++i)
         {
-            query += " AND " + colNames[i] + operations[i] + ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+            query += " AND " + colNames[i] + operations[i] + "@p" + i;
+            encryptValues[i] = ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
         }
-        return ExecuteQuery(query);
+        return ExecuteQuery(query, encryptValues);
     }
 
     /// <summary>
@@ -249,13 +257,16 @@ public class SQLiteUserHelper : SQLiteHelper
             query += ", " + items[i];
         }
 		// Spaces surround the operation here, so word operators such as LIKE can be passed.
+		string[] encryptValues = new string[colValues.Length];
+		encryptValues[0] = ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
 		query += " FROM " + tableName + " WHERE " + colNames[0] + " " + operations[0] 
-			+ " " + ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
-        for (int i = 0; i < colNames.Length; ++i)
+			+ " @p0";
+        for (int i = 1; i < colNames.Length; ++i)
         {
-			query += " AND " + colNames[i] + " " + operations[i] + " " + ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false)) + " ";
+			query += " AND " + colNames[i] + " " + operations[i] + " @p" + i + " ";
+			encryptValues[i] = ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
         }
-        return ExecuteQuery(query);
+        return ExecuteQuery(query, encryptValues);
     }
 
     /// <summary>
@@ -264,15 +275,18 @@ public class SQLiteUserHelper : SQLiteHelper
     public SqliteDataReader ReadDecryptTable(string tableName, string[] colNames, string[] operations, string[] colValues)
     {
         // All columns are selected. Conditions are joined with AND, each value encrypted and
-        // unquoted.
+        // bound as a parameter.
+        string[] encryptValues = new string[colValues.Length];
+        encryptValues[0] = ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
         string query = "SELECT *";
         query += " FROM " + tableName + " WHERE " + colNames[0] + " " + operations[0]
-            + " " + ToolsUtil.MD5EncryptString(colValues[0],ToolsUtil.getMD5KeyString("userdatabase.db",false));
+            + " @p0";
         for (int i = 1; i < colNames.Length; ++i)
         {
-            query += " AND " + colNames[i] + " " + operations[i] + " " + ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false))+ " ";
+            query += " AND " + colNames[i] + " " + operations[i] + " @p" + i + " ";
+            encryptValues[i] = ToolsUtil.MD5EncryptString(colValues[i],ToolsUtil.getMD5KeyString("userdatabase.db",false));
         }
-        return ExecuteQuery(query);
+        return ExecuteQuery(query, encryptValues);
     }
 	
 	/// <summary>

@@ -223,6 +223,8 @@ public class ToolsUtil : MonoBehaviour
     public static string paresToString<T>(T input)
     {
         string resultstring = string.Empty + input;
+        if (input == null)
+            return resultstring;
         Type type = input.GetType();
         //如果是多维数组
         if (type.ToString().Contains("[][]"))
@@ -384,7 +386,7 @@ public class ToolsUtil : MonoBehaviour
                         }
                     }
                     
-                    datarow[sqlitedataReader.GetName(datatableindex)] = Convert.ChangeType(_value, colType);
+                    datarow[sqlitedataReader.GetName(datatableindex)] = _value is DBNull ? _value : Convert.ChangeType(_value, colType);
                 }
                 datatable.Rows.Add(datarow);
             }
@@ -441,7 +443,9 @@ public class ToolsUtil : MonoBehaviour
                     || fieldinfo.FieldType.Equals(typeof(string)))
                     {
                         string value = datarow[fieldname].ToString();
-                        fieldinfo.SetValue(obj, Convert.ChangeType(value, fieldinfo.FieldType));
+                        //a null number keeps the field's default
+                        if (!datarow.IsNull(fieldname) || fieldinfo.FieldType.Equals(typeof(string)))
+                            fieldinfo.SetValue(obj, Convert.ChangeType(value, fieldinfo.FieldType));
                     }
                     else if (fieldinfo.FieldType.ToString().Contains("[][]"))//如果tempbasictypestring是多维数组 适应Byte/Char/bool/short/int/long/float/double/String/Date
                     {
@@ -455,7 +459,7 @@ public class ToolsUtil : MonoBehaviour
 
                         if (fieldinfo.FieldType.ToString().Contains(typeof(string).ToString()))
                         {
-                            fieldinfo.SetValue(obj, paresStringArraysToTargetTypeArray<string>(stringarray_column, fieldinfo.FieldType));
+                            fieldinfo.SetValue(obj, paresStringArraysToTargetTypeArray<string>(stringarray_column, typeof(string)));
                         }
                         else if (fieldinfo.FieldType.ToString().Contains(typeof(int).ToString()))
                         {
@@ -1298,7 +1302,7 @@ public class ToolsUtil : MonoBehaviour
             PlayerPrefs.SetInt("isNeedServerInit", 0);
             return 1;
         }
-        return 1;
+        return 0;
     }
 
     //每次用户存储Config的时候将车信息存储到服务器

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using UnityEngine;
@@ -74,5 +75,62 @@ public class DataTests
 		again.initUserMessage();
 		Assert.Equal(30, again.vipDayCount);
 		Assert.Equal("2026-12-31", again.vipLastDayTime);
+	}
+
+	[Fact]
+	public void TheEncryptedReadsWritesAndDeletesFindTheRowsByTheirPlainValues()
+	{
+		Game.Launch(Game.Fresh());
+		SQLiteUserHelper db = new SQLiteUserHelper("userdatabase.db");
+		DataTable user = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadDecryptTable("用户", new[] { "id" }, new[] { "=" }, new[] { "1" }), true);
+		Assert.Equal("5000", user.Rows[0]["goldNumber"].ToString());
+		user = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadDecryptTable("用户", new[] { "goldNumber" }, new[] { "id", "carTeamName" }, new[] { "=", "=" }, new[] { "1", "新手车队" }), true);
+		Assert.Equal("5000", user.Rows[0]["goldNumber"].ToString());
+		db.UpdateEncryptValues("用户", new[] { "goldNumber" }, new[] { "4321" }, "id", "=", "1").Close();
+		db.InsertEncryptValues("版本", new[] { "1", "0.9", "9" }).Close();
+		db.InsertEncryptValues("版本", new[] { "2", "0.8", "8" }).Close();
+		db.DeleteEncryptValuesAND("版本", new[] { "id", "version" }, new[] { "=", "=" }, new[] { "1", "0.9" }).Close();
+		Assert.Equal(2, ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadFullTable("版本")).Rows.Count);
+		db.DeleteEncryptValuesOR("版本", new[] { "id", "id" }, new[] { "=", "=" }, new[] { "2", "3" }).Close();
+		DataTable version = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadFullTable("版本"), true);
+		Assert.Equal("0", version.Rows[0]["id"].ToString());
+		Assert.Equal(1, version.Rows.Count);
+		db.CloseConnection();
+		UserHelper player = new UserHelper();
+		player.initUserMessage();
+		Assert.Equal(4321, player.goldNumber);
+	}
+
+	class Route
+	{
+		public string[][] stops = null;
+	}
+
+	[Fact]
+	public void TablesLoadNullsAndJaggedTextAndObjectsWithNullFieldsSave()
+	{
+		Game.Launch(Game.Fresh());
+		// A row with an unset string field saves, the null stored as empty text.
+		ToolsUtil.insertEncryptMessageToDataBase(new DataBaseControllerHelper { id = 1, version = "0.9" }, new SQLiteUserHelper("userdatabase.db"), "版本");
+		SQLiteUserHelper db = new SQLiteUserHelper("userdatabase.db");
+		DataTable version = ToolsUtil.paresSqliteDataReaderToDataTable(db.ReadDecryptTableById("版本", "1"), true);
+		Assert.Equal("0.9", version.Rows[0]["version"].ToString());
+		Assert.Equal("", version.Rows[0]["versioncode"].ToString());
+		db.CloseConnection();
+		// A null in an integer column loads.
+		SQLiteHelper baseDb = new SQLiteHelper("database.db");
+		baseDb.ExecuteQuery("UPDATE 车队等级 SET rewardDiamond = NULL WHERE level = 2").Close();
+		baseDb.CloseConnection();
+		CarTeamGradeData level2 = CarTeamGradeData.getCarTeamGradeDataByLevelNumber(2);
+		Assert.Equal(1000, level2.rewardGold);
+		Assert.Equal(0, level2.rewardDiamond);
+		Assert.Equal(100, CarTeamGradeData.getAllCarTeamGradeDataList().Count);
+		// A jagged string array field loads from its "a,b|c" text.
+		DataTable table = new DataTable();
+		table.Columns.Add("stops", typeof(string));
+		table.Rows.Add("a,b|c");
+		List<Route> routes = ToolsUtil.parseDataTableToList(new Route(), table);
+		Assert.Equal(new[] { "a", "b" }, routes[0].stops[0]);
+		Assert.Equal(new[] { "c" }, routes[0].stops[1]);
 	}
 }
