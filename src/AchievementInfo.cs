@@ -194,9 +194,8 @@ public class AchievementInfo {
 
 	protected void updateUI_accumulateSprint(ref Vector3 velocity, float fDelta)
 	{
-        // Each call adds a fixed 0.025 whatever fDelta is, so the shown time depends on how many
-        // calls are made.
-        m_fSprintTimeTmp = m_fSprintTimeTmp + 0.025f;
+        // Each call adds its time step fDelta.
+        m_fSprintTimeTmp = m_fSprintTimeTmp + fDelta;
 
 		int q = (int)m_fSprintTimeTmp/1000;
 		int r = (int)m_fSprintTimeTmp/100%10;
@@ -260,12 +259,12 @@ public class AchievementInfo {
 
 	protected void updateUI_accumulateDrift(ref Vector3 velocity, float fDelta)
     {
-        // The per-call step is velocity.z times a fixed 0.025, not times fDelta, so only forward
-        // speed counts. Reversing makes the distance shrink.
-        m_fDriftDstTmp += velocity.z * 0.025f;
+        // The per-call step is velocity.z times fDelta, so only forward speed counts. Reversing
+        // makes the distance shrink.
+        m_fDriftDstTmp += velocity.z * fDelta;
         // The same step is also added to the screen-wide running total, which is not reset when a
         // drift begins.
-        GameInUI.instance.totalDriftDistance += velocity.z * 0.025f;
+        GameInUI.instance.totalDriftDistance += velocity.z * fDelta;
 
         int q = (int)m_fDriftDstTmp / 1000;
         int r = (int)m_fDriftDstTmp / 100 % 10;

@@ -81,19 +81,16 @@ public class CareerDataManager : MonoBehaviour
             leftButton.gameObject.SetActive(false);
         }
 
-        if (chapter == 4)
+        if (chapter == 10)
         {
             rightButton.gameObject.SetActive(false);
         }
 
 
-        // Chapters 1 and 4 are shown at the panel's initial position; any other chapter sets isTag
-        // so Update scrolls there once.
-        if (chapter != 1 && chapter != 4)
-        {
-            Debug.Log("chapter1 =" + chapter);
-            isTag = true;
-        }
+        // Every chapter sets isTag so Update scrolls there once; chapter 1 too, as a later opening
+        // (the part's "go to level") may find the panel on another page.
+        Debug.Log("chapter1 =" + chapter);
+        isTag = true;
 
         SetAllLevelMessage();
     }

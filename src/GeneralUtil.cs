@@ -60,7 +60,7 @@ public class GeneralUtil:MonoBehaviour{
 				GameObject frame = (GameObject)(UnityEngine.Object.Instantiate(Resources.Load("Prefer/ObjPrefer"))) as GameObject;
 				frame.transform.localScale = Vector3.one;        
 				frame.transform.localPosition = Vector3.zero;
-				frame.transform.parent = UnityEngine.GameObject.Find("Container").transform;
+				frame.transform.SetParent(UnityEngine.GameObject.Find("Container").transform, false);
 				frame.GetComponent<PreferManager>().SetPreferMessage(str);
 		}
 }

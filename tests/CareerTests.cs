@@ -51,6 +51,36 @@ public class CareerTests
 		Assert.Equal(new[] { 1, 2, 1, 2, 0 }, new[] { Levels()[0].LevelState, Levels()[1].LevelState, Levels()[11].LevelState, Levels()[12].LevelState, Levels()[14].LevelState });
 	}
 
+	// The page (chapter n at x = -100 - (n - 1) * 1280) the career list has sprung to.
+	static float Page()
+	{
+		Headless.Run(2f);
+		return Program.Find(Select + "Career/CareerList/Panel").transform.localPosition.x;
+	}
+
+	[Fact]
+	public void TheCareerListOpensOnTheLastChosenChapterAndAWhereToGetLevelTurnsItBackToItsChapter()
+	{
+		Game.MainScreen();
+		for (int chapter = 1; chapter <= 3; chapter++)
+			LevelDataHelper.updateLevelChapterState(chapter, Levels()[chapter * 6], 0, 1);
+		Career();
+		Game.Click(Grid + "Chapter4/Level1");
+		Application.LoadLevel("MainScreen");
+		Headless.Frame();
+		Headless.Frame();
+		Career();
+		Assert.Equal(-3940f, Page());
+		Game.Click(Select + "BackButton");
+		Game.Click(Select + "BackButton");
+		Game.Click(Ui + "Top/CarPortButton");
+		Game.Click(Ui + "Refit/RefitFirst/GeneralTextureButton");
+		Game.Click(Ui + "Refit/BlueTexture/getWayGrid/BlueTextureGetWaySlot0");
+		Game.Click(Dialog + "EnsureButton");
+		Assert.NotNull(Program.Find(Select + "Career/CareerList/Panel/Signs/Sign0"));
+		Assert.Equal(-100f, Page());
+	}
+
 	[Fact]
 	public void TheConfirmShowsTheLevelsConditionAndRewardsAndTheCarChooserRefusesADiamondCarWithoutDiamonds()
 	{
