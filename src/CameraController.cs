@@ -702,24 +702,20 @@ public class CameraController : MonoBehaviour
         transform.LookAt(wantPosition);
 
         // Sideways shake takes priority over vertical. Each frame adds sin((-2 + 0.4n)π) times the
-        // amplitude; n=1 gives about 0.95 × 1.25 ≈ 1.19 degrees.
+        // amplitude; n=1 gives about 0.95 × 1.25 ≈ 1.19 degrees. The roll is added by LateUpdate.
         if (m_nShockXDelta < 10)
         {
             m_nShockXDelta++;
             transform.rotation *= Quaternion.Euler(
                                 Mathf.Sin((-2 + m_nShockXDelta * 0.4f) * Mathf.PI) * 1.25f,
-                                0, m_fRotZ);
+                                0, 0);
         }
         else if (m_nShockYDelta < 10)
         {
             m_nShockYDelta++;
             transform.rotation *= Quaternion.Euler(0,
                                 Mathf.Sin((-2 + m_nShockYDelta * 0.4f) * Mathf.PI) * 0.5f,
-                                m_fRotZ);
-        }
-        else
-        {
-            transform.rotation *= Quaternion.Euler(0, 0, m_fRotZ);
+                                0);
         }
     }
 
@@ -738,7 +734,6 @@ public class CameraController : MonoBehaviour
             collisionCameraBeginMoveLength = 0f;
             collisionCameraEndMoveLength = COLLISION_CAMERA_NEAR_CAR;
             collision_moveForward = true;
-            sleepTime = 0;
         }
     }
     private float collisionCameraMoveLength;

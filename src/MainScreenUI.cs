@@ -230,7 +230,8 @@ public class MainScreenUI : MonoBehaviour
             isAcceleration = true;
             accelerationSprite.SetActive(isRemoveLight);
             accelerationTimeSprite.SetActive(!isRemoveLight);
-            StartCoroutine(StopAcceleration());
+            StopCoroutine("StopAcceleration");
+            StartCoroutine("StopAcceleration");
         }
     }
 
@@ -281,7 +282,7 @@ public class MainScreenUI : MonoBehaviour
         {
 			//加速时的推力
             float value = Mathf.Lerp(30000, 10000, Time.time - _tt_time);
-            m_Rigidbody.AddForce(m_Rigidbody.transform.forward * value);
+            m_Rigidbody.AddForce(m_Rigidbody.transform.forward * value * Time.deltaTime, ForceMode.Impulse);
 			//加速时的视角变化
             mainCamera.fieldOfView = Mathf.Lerp(40, 50, (Time.time - _tt_time) * 2);
         }
@@ -385,6 +386,7 @@ public class MainScreenUI : MonoBehaviour
     /// </summary>
     public void BackToMainScreen()
     {
+        Time.timeScale = 1;
         Application.LoadLevel("MainScreen");
     }
 

@@ -147,7 +147,7 @@ public class PlayerController : KartController
 	
 	protected void beginDrift(float fSteer, ref SteerArg arg)
 	{
-        driftSound.volume = g_fMinFlyTime;
+        driftSound.volume = 1;
         m_driftEffect.gameObject.SetActive(true);
 
         m_pAchivement.beginDrift();

@@ -674,6 +674,8 @@ public class RoadInfo : MonoBehaviour
                 {
                     bReset = true;
                 }
+                else
+                    bReset = false;
             }
             else if (npc.nCurrentWPIndexInBranch < lowIndex)
             {

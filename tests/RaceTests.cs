@@ -97,6 +97,26 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ASteerButtonHeldLeansTheCameraOnceAndBothHeldDriftWithTheSkidSound()
+	{
+		Game.MainScreen();
+		PlayerPrefs.SetInt("Guide", 2);
+		StartRace("CareerButton", FirstCareerRace);
+		Headless.Run(6f);
+		Program.Command("press " + Hud + "LeftButton");
+		Headless.Run(1.5f);
+		// Full left lock asks SetZRotation for -1, which the camera eases to 1.2 degrees of roll.
+		Assert.Equal(-1.2f, Mathf.DeltaAngle(0f, Camera.main.transform.eulerAngles.z), 1);
+		Program.Command("press " + Hud + "RightButton");
+		Headless.Run(0.5f);
+		Assert.True(RacingUI.instance.bDrift);
+		KartController kart = (KartController)RoadInfo.g_currentRoad.GetPlayer();
+		Assert.Equal(1f, kart.m_gmKart.transform.FindChild("SkidSoundObject").GetComponent<AudioSource>().volume);
+		Program.Command("release " + Hud + "RightButton");
+		Program.Command("release " + Hud + "LeftButton");
+	}
+
+	[Fact]
 	public void TheFirstMapsOuterBranchIsTakenThroughItsObstaclesAndQuarterPipe()
 	{
 		Game.MainScreen();
