@@ -71,7 +71,7 @@ public class LevelEnsure : MonoBehaviour
 	}
 	//当前挑战的是哪个关卡
 	public static int CurrentLevelNum(){
-		int currLevelNum = levelData.LevelChapter * (levelData.levelSmallNum + 1);
+		int currLevelNum = (levelData.LevelChapter - 1) * 6 + levelData.levelSmallNum + 1;
 		return currLevelNum;
 	}
 
@@ -191,14 +191,16 @@ public class LevelEnsure : MonoBehaviour
 			Destroy(rewardGrid.GetChild(i).gameObject);
 		}
 
-		// The first repeated card ID returns from the whole method, not just the loop. For IDs
-		// {3,5,3,7}, rewards for 3 and 5 are shown, 7 is never reached, and the code after the
-		// loop does not run.
+		// A repeated card ID is shown once: for IDs {3,5,3,7}, rewards for 3, 5 and 7 are shown.
 		for (int i = 0; i < _levelEnsureData.TurnCardID.Length; i++) {
+			bool repeated = false;
 			for(int j=0;j<i;j++){
 				if(_levelEnsureData.TurnCardID[i] == _levelEnsureData.TurnCardID[j]){
-					return;
+					repeated = true;
 				}
+			}
+			if(repeated){
+				continue;
 			}
 			rewardPrefab =  Instantiate( Resources.Load("Reward/RewardPrefab")) as GameObject;
 			rewardPrefab.transform.parent = rewardGrid.transform;

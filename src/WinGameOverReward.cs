@@ -72,8 +72,8 @@ public class WinGameOverReward : MonoBehaviour {
 		for(int i = 0; i < _levelData.cardTotalNum; i++)
 		{
 			// Random.Range with ints excludes the upper bound, so pro runs from 1 to
-			// probabiltySum-1. Example: weights 3,2 give thresholds 3,5 and pro in 1..4.
-			int pro = UnityEngine.Random.Range(1, probabiltySum);
+			// probabiltySum. Example: weights 3,2 give thresholds 3,5 and pro in 1..5.
+			int pro = UnityEngine.Random.Range(1, probabiltySum + 1);
 			for(int j = 0; j < threshold.Length; j++)
 			{
 				if(pro <= threshold[j] && prob[j] != 0)

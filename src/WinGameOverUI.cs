@@ -304,6 +304,10 @@ public class WinGameOverUI : MonoBehaviour {
                         break;
                 }
                         break;
+            //锦标赛，以名次为指标，胜负已由比赛判定
+            case 2:
+                        SetWinGameOverReward();
+                        break;
             default:
                         break;
                 }
@@ -397,11 +401,15 @@ public class WinGameOverUI : MonoBehaviour {
 						careerLevelDataList[_levelData.id].updateDataMessage();
                         careerLevelDataList[_levelData.id + 1].updateDataMessage();
                     }
+					else if (_levelData.id + 1 == careerLevelDataList.Count)
+					{
+						// The last career stage has no next stage; a win still finishes it.
+						_levelData.LevelState = 1;
+					}
 					if (_levelData.PassLevelNum <= 0)
 					{
-                        // int.Parse throws if the VIP multiplier leaves a fraction, such as
-                        // "150.5".
-                        strackRewardNum = int.Parse((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+                        // A fraction left by the VIP multiplier is floored, as in the total.
+                        strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
                         performanceRewardNum = GameInUI.instance.coinNum;
                         addRewardNum = 0;
 						// The total is the floored sum of the base reward and the race coins.
@@ -418,7 +426,7 @@ public class WinGameOverUI : MonoBehaviour {
                     }
                     else
                     {
-						strackRewardNum = int.Parse((LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+						strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd));
                         performanceRewardNum = GameInUI.instance.coinNum;
                         addRewardNum = 0;
 						totalNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -444,7 +452,7 @@ public class WinGameOverUI : MonoBehaviour {
 					}
 
 					if (_levelData.PassLevelNum <= 0) {
-                        strackRewardNum = int.Parse ((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+                        strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
 						performanceRewardNum = GameInUI.instance.coinNum;
 						addRewardNum = 0;
 						totalNum = Mathf.FloorToInt (LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -455,7 +463,7 @@ public class WinGameOverUI : MonoBehaviour {
 						userHelper.diamondsNumber += LevelEnsure.levelData.FirstDiamonRewardNum;
 						_levelData.PassLevelNum += 1;
 					} else {
-						strackRewardNum = int.Parse ((LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+						strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd));
 						performanceRewardNum = GameInUI.instance.coinNum;
 						addRewardNum = 0;
 						totalNum = Mathf.FloorToInt (LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -476,7 +484,7 @@ public class WinGameOverUI : MonoBehaviour {
                 }
                 if (_levelData.PassLevelNum <= 0)
                 {
-                    strackRewardNum = int.Parse((LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+                    strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd));
                     performanceRewardNum = GameInUI.instance.coinNum;
                     addRewardNum = 0;
 					totalNum = Mathf.FloorToInt(LevelEnsure.levelData.FirstCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -489,7 +497,7 @@ public class WinGameOverUI : MonoBehaviour {
                 }
                 else
                 {
-					strackRewardNum = int.Parse((LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+					strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd));
                     performanceRewardNum = GameInUI.instance.coinNum;
                     addRewardNum = 0;
 					totalNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);
@@ -504,7 +512,7 @@ public class WinGameOverUI : MonoBehaviour {
 				ToolsUtil.userEvent("3","challenge_championships_state",_levelData.id.ToString(), "0");
                     _levelData.canUseNum--;
 					_levelData.currentWinPoint += _levelData.addWinPoint;
-					MainScreenTopDataManager.instance.userHelper.integral += _levelData.addIntegaral;
+					userHelper.integral += _levelData.addIntegaral;
                     // Crossing riseDanNeedPoint raises the dan by one and carries the leftover
                     // points. Only one rise is possible per win.
                     if (_levelData.currentWinPoint >= _levelData.riseDanNeedPoint)
@@ -513,7 +521,7 @@ public class WinGameOverUI : MonoBehaviour {
                         _levelData.currentWinPoint -= _levelData.riseDanNeedPoint;
                     }
 
-				strackRewardNum = int.Parse((LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd)).ToString());
+				strackRewardNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd));
                 performanceRewardNum = GameInUI.instance.coinNum;
                 addRewardNum = 0;
 				totalNum = Mathf.FloorToInt(LevelEnsure.levelData.RepeatCoinRewardNum * (1 + vipData.rewardAdd) + GameInUI.instance.coinNum);

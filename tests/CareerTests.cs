@@ -57,10 +57,18 @@ public class CareerTests
 		Game.MainScreen();
 		ChapterOneFinished();
 		Career();
+		// A reward listed twice is shown once, and the rewards after it still are.
+		LevelData level = Levels()[6];
+		int[] cards = level.TurnCardID;
+		level.TurnCardID = new[] { cards[0], cards[1], cards[0], cards[3] };
 		Game.Click(Grid + "Chapter2/Level1");
+		level.TurnCardID = cards;
 		string[] shown = Program.Show();
 		Assert.Contains(Ensure + "levelDescriptLabel = \"以第3名或更好的名次到达终点\"", shown);
 		Assert.Contains(Ensure + "RewardGrid/RewardPrefab(Clone)/rewardSprite [car_gaizhuang_yinqing]", shown);
+		Assert.Equal(3, Array.FindAll(shown, l => l.StartsWith(Ensure + "RewardGrid/RewardPrefab(Clone)/bgSprite")).Length);
+		// Chapter 2's first level is the seventh.
+		Assert.Equal(7, LevelEnsure.CurrentLevelNum());
 		Game.Click(Ensure + "SelectCarButton");
 		string log = MissionShopTests.Stderr(() => Game.Click(Select + "RecommendCar/CarIconGrid/CarIconSprite(Clone)#2"));
 		Assert.Contains("[device] pushToast 钻石不足", log);
@@ -123,6 +131,31 @@ public class CareerTests
 		Assert.Contains(Grid + "Chapter1/Level3/passingObj []", shown);
 		Assert.Contains(Grid + "Chapter1/Level4/lockObj []", shown);
 		Assert.Equal(1, LevelDataHelper.getExpertCareerLevelDataList()[0].PassLevelNum);
+	}
+
+	[Fact]
+	public void TheLastCareerLevelWonIsFinishedAndOpensItsChaptersExpertMode()
+	{
+		Game.MainScreen();
+		// Chapter 10 shown (chapter 9 begun) and its last level open.
+		foreach (int id in new[] { 48, 59 }) {
+			LevelData level = Levels()[id];
+			level.LevelState = 2;
+			level.updateDataMessage();
+		}
+		// Its rivals as quick as the first level's, so the race can be won as RaceTests drives.
+		LevelData last = Levels()[59];
+		int force = last.competitiveForce;
+		last.competitiveForce = Levels()[0].competitiveForce;
+		Career();
+		Game.Click(Grid + "Chapter10/Level6");
+		ExpertRaceWon();
+		last.competitiveForce = force;
+		Assert.Equal(1, Levels()[59].LevelState);
+		Career();
+		Game.Click(Grid + "Chapter10/expertToggle/Expert");
+		// Expert mode opens (its first chapter-10 level is still to be unlocked).
+		Assert.Contains(Grid + "Chapter10/lockChapterObj []", Program.Show());
 	}
 
 	[Fact]

@@ -97,6 +97,24 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void TheRewardCardsAreDealtByTheirWeights()
+	{
+		Game.MainScreen();
+		PlayerPrefs.SetInt("Guide", 2);
+		StartRace("CareerButton", FirstCareerRace);
+		Drive(120f);
+		Headless.Run(8f);
+		// Coins and the engine at weight 1 each: the engine can come first (the deal is seeded so it repeats).
+		int[] weights = LevelEnsure.levelData.CardWeight;
+		LevelEnsure.levelData.CardWeight = new[] { 1, 0, 0, 1 };
+		UnityEngine.Random.InitState(2);
+		Game.Click(Hud + "GameOver/WinTop/ContinueButton");
+		LevelEnsure.levelData.CardWeight = weights;
+		Game.Click(Hud + "GameOver/SelectCard/CardGrid/SelectRewardSlot(Clone)#1");
+		Assert.Contains(Hud + "GameOver/SelectCard/CardGrid/SelectRewardSlot(Clone)/Face/nameLabel = \"普通引擎\"", Program.Show());
+	}
+
+	[Fact]
 	public void TheFirstMapsOuterBranchIsTakenThroughItsObstaclesAndQuarterPipe()
 	{
 		Game.MainScreen();
