@@ -84,8 +84,14 @@ public class RaceTests
 		Assert.Contains(Hud + "GameOver/WinTop/addExp = \"40\"", Program.Show());
 		Assert.Contains(Hud + "RankPanel/rankPlayerSprite [car_youxinei_zi_1]", Program.Show());
 
+		// Coins and the engine at weight 1 each: the engine can come first (the deal is seeded so it repeats).
+		int[] weights = LevelEnsure.levelData.CardWeight;
+		LevelEnsure.levelData.CardWeight = new[] { 1, 0, 0, 1 };
+		UnityEngine.Random.InitState(2);
 		Game.Click(Hud + "GameOver/WinTop/ContinueButton");
+		LevelEnsure.levelData.CardWeight = weights;
 		Game.Click(Hud + "GameOver/SelectCard/CardGrid/SelectRewardSlot(Clone)#1");
+		Assert.Contains(Hud + "GameOver/SelectCard/CardGrid/SelectRewardSlot(Clone)/Face/nameLabel = \"普通引擎\"", Program.Show());
 		Game.Click(Hud + "GameOver/SelectCard/ContinueButton");
 		Headless.Run(2f);
 		Assert.Equal("MainScreen", Application.loadedLevelName);
